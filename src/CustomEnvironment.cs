@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class CustomEnvironment : MonoBehaviour {
+	public const int TOTAL_TYPES = 3;
+	public const int ENVIRONMENT_A = 0;
+	public const int ENVIRONMENT_B = 1;
+	public const int ENVIRONMENT_C = 2;
+	
+	public static int _type = ENVIRONMENT_A;
+	
+	/// <summary>
+	/// The motorcycle availability and efficiency coefficients. Availability = any efficiency of at least 1. Coefficient exceeding 1 = increased efficiency, any coefficient lower than 1 = decreased efficiency. 
+	/// </summary>
+	private static float[,] _motorcycleEfficiencyCoefficients = new float[,] { 
+		{ 1f, 1f, 1f, 1f, 0.8f, 0.8f, 0.8f, 0.6f, 0.6f},
+		{ 0.8f, 0.8f, 0.8f, 0.8f, 1f, 1f, 1f, 0.6f, 0.6f },
+		{ 0.6f, 0.6f, 0.6f, 0.6f, 0.8f, 0.8f, 0.8f, 1f, 1f }
+	};
+	
+	/// <summary>
+	/// Gets the moto efficiency coefficient. Availability = any efficiency of at least 1. Coefficient exceeding 1 = increased efficiency, any coefficient lower than 1 = decreased efficiency. 
+	/// </summary>
+	/// <returns>The moto efficiency coefficient.</returns>
+	/// <param name="motoIndex">Moto index.</param>
+	public static float getMotoCoefficient(int motoIndex) {
+		// Reads the row for the current environment, so results change when _type changes; a bike
+		// index outside 0 to 8 throws.
+		return _motorcycleEfficiencyCoefficients[CustomEnvironment._type, motoIndex];
+	}
+	
+	public static bool getMotoAvailableInEnvironment(int motoIndex) {
+		if (getMotoCoefficient(motoIndex) < 1) {
+			return false;
+		}
+		return true;
+	}
+}
