@@ -91,7 +91,7 @@ public class AchievementsHUD : MonoBehaviour
 	}
 	
 	private void backButtonClick(UIButton sender) {
-		_menuLogic._menuUI.setActiveLayer(MenuUI.Layers.MainMenu);
+		_menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_MAIN_MENU);
 	}
 	
 	public void setVisibility(bool visible) {

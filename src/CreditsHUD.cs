@@ -61,7 +61,7 @@ public class CreditsHUD : MonoBehaviour
 	}
 	
 	private void backButtonClick(UIButton sender) {
-		_menuLogic._menuUI.setActiveLayer(MenuUI.Layers.MainMenu);
+		_menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_MAIN_MENU);
 	}
 	
 	public void setVisibility(bool visible) {

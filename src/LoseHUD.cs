@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
-using Stores;
 
 /// <summary>
 /// Game-over screen: shows run and total coins and scores, offers restart or bike change, and a

@@ -455,14 +455,14 @@ public class Motorcycle : MonoBehaviour {
 
 		for (int i = 0; i < _dustParticles.Length; i++) {
 			switch (CustomEnvironment._type) {
-			case CustomEnvironment.ENV_TYPE_FIELD:
+			case CustomEnvironment.ENVIRONMENT_A:
 				// The green channel here is OFFROAD_HEALTH_VANISHER, which is 0.1.
 				_dustParticles[i].startColor	= new Color(0.0f, OFFROAD_HEALTH_VANISHER, 0.0f, 1.0f);
 				break;
-			case CustomEnvironment.ENV_TYPE_DESERT:
+			case CustomEnvironment.ENVIRONMENT_B:
 				_dustParticles[i].startColor	= new Color(0.9f, 0.75f, 0.7f, 1.0f);
 				break;
-			case CustomEnvironment.ENV_TYPE_SNOW:
+			case CustomEnvironment.ENVIRONMENT_C:
 				_dustParticles[i].startColor	= new Color(0.9f, 0.9f, 0.9f, 1.0f);
 				break;
 			}
@@ -991,7 +991,7 @@ public class Motorcycle : MonoBehaviour {
 		} else {
 			// On the road in a FIELD environment, this type still loses health at the same rate as
 			// off road.
-			if (CustomEnvironment._type == CustomEnvironment.ENV_TYPE_FIELD) {
+			if (CustomEnvironment._type == CustomEnvironment.ENVIRONMENT_A) {
 				health -= OFFROAD_HEALTH_VANISHER * _speed * deltaTime;
 			}
 		}

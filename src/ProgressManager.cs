@@ -356,8 +356,33 @@ public class ProgressManager : MonoBehaviour
 		_milesDriven += milesDriven;
 	}
 	
+	/// <summary>
+	/// The round's coins and miles are added to the saved totals, which grow only at the end of
+	/// the round. Nothing is saved here.
+	/// </summary>
 	public static void updateAchievements(bool hitTheCop, int currentCoinsCollected, bool motorcycleIsDead, float currentMilesDriven, float milesWithoutHit, GameLogic gameLogic)
 	{
+		unlockAchievement(Achievement.ACHIEVEMENT_HIT_THE_COP, hitTheCop, gameLogic);
+		unlockAchievement(Achievement.ACHIEVEMENT_COLLECT_500_COINS, _allTimeCoins + currentCoinsCollected >= 500, gameLogic);
+		unlockAchievement(Achievement.ACHIEVEMENT_COLLECT_1000_COINS, _allTimeCoins + currentCoinsCollected >= 1000, gameLogic);
+		unlockAchievement(Achievement.ACHIEVEMENT_COLLECT_2000_COINS, _allTimeCoins + currentCoinsCollected >= 2000, gameLogic);
+		unlockAchievement(Achievement.ACHIEVEMENT_FIRST_BLOOD, motorcycleIsDead, gameLogic);
+		unlockAchievement(Achievement.ACHIEVEMENT_DRIVE_100_MILES, _milesDriven + currentMilesDriven >= 100f, gameLogic);
+		unlockAchievement(Achievement.ACHIEVEMENT_DRIVE_300_MILES, _milesDriven + currentMilesDriven >= 300f, gameLogic);
+		unlockAchievement(Achievement.ACHIEVEMENT_TWO_MILES_WITHOUT_HIT, milesWithoutHit >= 2f, gameLogic);
+	}
+	
+	/// <summary>
+	/// A locked achievement whose condition holds is unlocked and announced; an unlocked one is
+	/// never announced again.
+	/// </summary>
+	private static void unlockAchievement(int type, bool conditionHolds, GameLogic gameLogic)
+	{
+		if(conditionHolds && !_achievements[type]._unlocked)
+		{
+			_achievements[type]._unlocked = true;
+			gameLogic.activateAchievement(type);
+		}
 	}
 	
 	

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Stores;
-using Stores.SmartSwipeScripts.Gui;
 
 /// <summary>
 /// Builds and drives the shop screen. Call init before setVisibility or updateState, because every
