@@ -99,11 +99,13 @@ namespace UnityEngine
 		public void SetActive(bool value) {
 			self = value;
 			if (value) Host.awakeDue(this);
+			else Host.deactivated(this);
 		}
 
 		public void SetActiveRecursively(bool value) {
 			setAll(value);
 			if (value) Host.awakeDue(this);
+			else Host.deactivated(this);
 		}
 
 		void setAll(bool value) {
