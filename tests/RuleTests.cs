@@ -1,4 +1,4 @@
-// Tests of the rules the jobs rest on: progress, environments, lanes, menu layers, difficulty, the bike, hits, traffic, achievements and ads.
+// Tests of the rules the jobs rest on: progress, environments, lanes, difficulty, the bike, hits, traffic, achievements and ads.
 using System;
 using System.Collections.Generic;
 using System.IO;
