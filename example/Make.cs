@@ -83,7 +83,6 @@ public static class Make
 		GameObject go = obj(name);
 		GUITexture g = go.AddComponent<GUITexture>();
 		g.color = c;
-		g.texture = texture(name);
 		return g;
 	}
 

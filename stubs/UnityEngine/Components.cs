@@ -102,7 +102,6 @@ namespace UnityEngine
 
 		public void Play() { isPlaying = true; isPaused = false; }
 		public void Pause() { isPlaying = false; isPaused = true; }
-		public void Stop() { isPlaying = false; isPaused = false; }
 	}
 
 	public class Light : Behaviour
@@ -113,18 +112,16 @@ namespace UnityEngine
 	public class GUITexture : Behaviour
 	{
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-		public Texture texture;
 	}
 
-	public enum KeyCode { None, Escape, Menu, Space, Return }
+	public enum KeyCode { None, Escape }
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android }
+	public enum RuntimePlatform { OSXPlayer, IPhonePlayer, Android }
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+	public enum ScreenOrientation { Portrait, PortraitUpsideDown }
 
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 }
