@@ -655,7 +655,7 @@ public class GameLogic : MonoBehaviour
 				_enemiesPool.Add(_tempEnemy);
 				_tempEnemy.gameObject.SetActiveRecursively(true);
 				
-				_tempEnemy._container.transform.rotation = Quaternion.Euler(_tempEnemy._container.transform.rotation.x, 0, _tempEnemy._container.transform.rotation.z);
+				_tempEnemy._container.transform.rotation = Quaternion.Euler(_tempEnemy._container.transform.eulerAngles.x, 0, _tempEnemy._container.transform.eulerAngles.z);
 				
 				_tempEnemy._container.transform.position = new Vector3(_tempEnemy._container.transform.position.x, _tempEnemy._container.transform.position.y, 65);
 				_tempEnemy.lane = CustomTerrain.getOtherLane(_lastEnemyLane);

@@ -63,7 +63,7 @@ public class MainMenuHUD : MonoBehaviour
         _settingsButton = UIZoomButton.create(mainToolkit, "btn_gear.png", "btn_gear.png");
         _settingsButton.initialScale = new Vector3(screen_size * 0.8f, screen_size * 0.8f, 1);
         _settingsButton.scale = new Vector3(screen_size * 0.8f, screen_size * 0.8f, 1);
-        _settingsButton.positionFromBottomRight(0.02f, 0.02f);
+        _settingsButton.positionFromBottomLeft(0.02f, 0.02f);
         // Fades the settings button to half opacity over 0.8 seconds.
         _settingsButton.alphaTo(0.5f, 0.8f, Easing.Linear.easeInOut);
         _settingsButton.onTouchUpInside += settingsButtonClick;

@@ -229,9 +229,9 @@ public class MenuLogic : MonoBehaviour
 			immediateMotoSet = false;
 			
 			for (int i = 0; i < _motorcycles.Length; i++) {
-				// Puts each bike at -7 + 5*(type + i); for type 2, bike 0 is at z 3 and bike 1 at
-				// 8.
-				_motorcycles[i].transform.position = new Vector3(_motorcycles[i].transform.position.x, _motorcycles[i].transform.position.y, -7 - 5 * (-Motorcycle._type - i));
+				// Puts each bike at -7 + 5*(type - i), in alignMotos' order; for type 2, bike 0 is
+				// at z 3 and bike 1 at -2.
+				_motorcycles[i].transform.position = new Vector3(_motorcycles[i].transform.position.x, _motorcycles[i].transform.position.y, -7 - 5 * (i - Motorcycle._type));
 			}
 		}
 

@@ -241,12 +241,12 @@ public class Motorcycle : MonoBehaviour {
 			set {
 				// While braking is disabled or speed is at or below 0.6, every write is dropped,
 				// including writes of false. _brake can then only be cleared by the update methods
-				// writing the field directly.
+				// or isDead writing the field directly.
 				if (_brakeEnabled == true && _speed > MIN_SPEED_TO_BREAK) {
-					// _speedWhenBrakeStarted is only ever raised, here, so it holds the highest
-					// speed at which a brake was pressed. The braking floor of half this value
+					// _speedWhenBrakeStarted is set here when a brake starts, so it holds the speed
+					// at which this brake was pressed. The braking floor of half this value
 					// follows from it.
-					if (value == true && _speed > _speedWhenBrakeStarted) {
+					if (value == true && _brake != true) {
 						_speedWhenBrakeStarted	= _speed;
 					}
 
@@ -316,7 +316,7 @@ public class Motorcycle : MonoBehaviour {
 				// frame instead.
 				_nitroEnabled = false;
 				_brakeEnabled = false;
-				brake = false;
+				_brake = false;
 
 				_container.transform.rotation = Quaternion.Euler(0.0f, 0.0f, 0.0f);
 				// The crash pose depends on the type group: bikes are laid on their side, quad and

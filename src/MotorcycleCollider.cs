@@ -35,9 +35,8 @@ public class MotorcycleCollider : MonoBehaviour
 				
 				_sparks = Instantiate(_sparksPrefab) as ParticleSystem;
 				_sparks.transform.position = _motorcycle._container.transform.position;
-				// Destroys the ParticleSystem component after 0.5 s; the spawned object itself
-				// stays.
-				Destroy(_sparks, 0.5f);
+				// Destroys the spawned sparks object after 0.5 s.
+				Destroy(_sparks.gameObject, 0.5f);
 			}
 		}
 	}

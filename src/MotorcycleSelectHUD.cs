@@ -382,12 +382,13 @@ public class MotorcycleSelectHUD : MonoBehaviour
     }
 	
 	/// <summary>
-	/// _visible is set last, so the setNewIndex call inside the visible branch still sees the old
-	/// value; when opening from hidden, that call only stores the index. The container sprites are
-	/// not hidden here.
+	/// _visible is set first, so the setNewIndex call inside the visible branch refreshes the
+	/// screen. The container sprites are not hidden here.
 	/// </summary>
 	public void setVisibility(bool visible)
     {		
+		_visible = visible;
+		
 		for(int i = 0; i < 9; i++)
 		{
 			_characteristicsMotoSpeedBracketsLayouts[i].hidden = !visible;
@@ -422,7 +423,5 @@ public class MotorcycleSelectHUD : MonoBehaviour
 			// all were shown above.
 			setNewIndex(_currentMotorcycle);
         }                  
-
-		_visible = visible;
     }
 }

@@ -163,9 +163,13 @@ public class ProgressManager : MonoBehaviour
 			_achievements[i] = new Achievement(i, System.Convert.ToBoolean(PlayerPrefs.GetString(SaveKeys.NA_ACHIEVEMENT+i)));
 		}
 		
-		// The date is written with ToString and read with Parse, so both depend on the device's
-		// current culture.
-		_lastRewardDate = System.DateTime.Parse(PlayerPrefs.GetString(SaveKeys.DATE_LAST_REWARD_DATE));
+		// The date is written in the round-trip format, which reads the same under any culture; a
+		// save from before holds the device culture's ToString and is read with Parse.
+		string lastRewardDate = PlayerPrefs.GetString(SaveKeys.DATE_LAST_REWARD_DATE);
+		if(!System.DateTime.TryParseExact(lastRewardDate, "o", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.RoundtripKind, out _lastRewardDate))
+		{
+			_lastRewardDate = System.DateTime.Parse(lastRewardDate);
+		}
 		_rewardCounter = PlayerPrefs.GetInt(SaveKeys.INT_REWARD_COUNTER);
 		
 		_adsRemoved = System.Convert.ToBoolean(PlayerPrefs.GetString(SaveKeys.BOOL_ADS_REMOVED));
@@ -209,7 +213,7 @@ public class ProgressManager : MonoBehaviour
 		{
 			PlayerPrefs.SetString(SaveKeys.NA_ACHIEVEMENT+i, _achievements[i]._unlocked.ToString());
 		}
-		PlayerPrefs.SetString(SaveKeys.DATE_LAST_REWARD_DATE, _lastRewardDate.ToString());
+		PlayerPrefs.SetString(SaveKeys.DATE_LAST_REWARD_DATE, _lastRewardDate.ToString("o"));
 		PlayerPrefs.SetInt(SaveKeys.INT_REWARD_COUNTER, _rewardCounter);
 		PlayerPrefs.SetString(SaveKeys.BOOL_ADS_REMOVED, _adsRemoved.ToString());
 		PlayerPrefs.SetInt(SaveKeys.INT_QUALITY, _quality);

@@ -173,7 +173,7 @@ public class GameplayTests
 		Assert.Empty(Host.errors);
 	}
 
-	// Job 13: a hit costs health and pushes the bike away; a coin adds 10 score and 1 coin; a pack adds 20 health (to 100, not to a wreck).
+	// Job 13: a hit costs health, pushes the bike away and throws sparks that go; a coin adds 10 score and 1 coin; a pack adds 20 health (to 100, not to a wreck).
 	[Fact]
 	public void hitsCostHealthCoinsScoreAndPacksHeal() {
 		Game game = Game.startRound();
@@ -211,6 +211,9 @@ public class GameplayTests
 		ahead<PowerUp>("_healthPacksPool", 0f, 0.5f);
 		game.frames(1);
 		Assert.Equal(0f, bike.health);
+		// The sparks of the hits are gone 0.5 s after each.
+		ride(game, 16);
+		Assert.DoesNotContain(Host.sceneObjects(), g => g.name.StartsWith("SparksBurst"));
 		Assert.Empty(Host.errors);
 	}
 

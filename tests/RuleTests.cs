@@ -1,6 +1,7 @@
 // Tests of the rules the jobs rest on: progress, environments, lanes, difficulty, the bike, hits, traffic, achievements and ads.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -40,8 +41,9 @@ public class RuleTests
 	}
 
 	// ProgressManager: what the first-launch job does not check (high score, totals, help, achievements, reward date
-	// and day, ads, sound) comes back on the next launch; an older save without quality and sound loads with their
-	// defaults; a save missing one of the three deciding keys counts as no save.
+	// and day, ads, sound) comes back on the next launch, also when the device's regional format changed between the
+	// two; an older save without quality and sound loads with their defaults; a save missing one of the three
+	// deciding keys counts as no save.
 	[Fact]
 	public void progressSaveAndLoadRoundTrip() {
 		Game.boot();
@@ -50,14 +52,21 @@ public class RuleTests
 		ProgressManager._milesDriven = 12.5f;
 		ProgressManager._helpViewed = true;
 		ProgressManager._achievements[6]._unlocked = true;
-		DateTime date = DateTime.Now.AddDays(-3);
+		DateTime date = new DateTime(2026, 11, 28, 17, 30, 0);
 		ProgressManager._lastRewardDate = date;
 		ProgressManager._rewardCounter = 5;
 		ProgressManager._adsRemoved = true;
 		ProgressManager.soundEnabled = false;
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		ProgressManager.save();
 
-		Game.boot(keepProgress: true);
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		try {
+			Game.boot(keepProgress: true);
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 		Assert.Equal(1234, ProgressManager._highScore);
 		Assert.Equal(789, ProgressManager._allTimeCoins);
 		Assert.Equal(12.5f, ProgressManager._milesDriven);
@@ -228,7 +237,8 @@ public class RuleTests
 		Assert.Equal(0.75f, moto._speed);
 
 		// 148 frames (4.93 s) after the brake ended it is still ignored, 3 frames later (5.03 s) it works; the bike
-		// waits slowly so that it stays behind the traffic.
+		// waits slowly so that it stays behind the traffic. That brake, at 0.7, slows from there: the floor is half
+		// of its own speed, not of the first brake's.
 		moto._speed = 0f;
 		game.frames(148);
 		moto._speed = 1.5f;
@@ -236,9 +246,11 @@ public class RuleTests
 		Assert.False(moto.brake);
 		game.release("btn_up_big");
 		game.frames(3);
-		moto._speed = 1.5f;
+		moto._speed = 0.7f;
 		game.hold("btn_up_big");
 		Assert.True(moto.brake);
+		game.frames(1);
+		Assert.True(moto._speed < 0.7f, "speed " + moto._speed);
 	}
 
 	// MotorcycleCollider damage (push and pause: the collisions and pause jobs): power sqrt(|speed diff| * |mass diff|
