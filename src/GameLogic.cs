@@ -195,11 +195,11 @@ public class GameLogic : MonoBehaviour
 			Enemy enemy = null;
 			// Types repeat every 5 slots, so the 15-enemy pool holds three of each, including
 			// three cops, before shuffling.
-			if(i % 5 == 0) enemy = (Enemy)Instantiate(_enemy1Prefab);
-			else if(i % 5 == 1) enemy = (Enemy)Instantiate(_enemy2Prefab);
-			else if(i % 5 == 2) enemy = (Enemy)Instantiate(_enemy3Prefab);
-			else if(i % 5 == 3) enemy = (Enemy)Instantiate(_enemy4Prefab);
-			else if(i % 5 == 4) enemy = (Enemy)Instantiate(_enemyCopPrefab);
+			if(i % 5 == 0) enemy = Instantiate(_enemy1Prefab);
+			else if(i % 5 == 1) enemy = Instantiate(_enemy2Prefab);
+			else if(i % 5 == 2) enemy = Instantiate(_enemy3Prefab);
+			else if(i % 5 == 3) enemy = Instantiate(_enemy4Prefab);
+			else if(i % 5 == 4) enemy = Instantiate(_enemyCopPrefab);
 			enemy.gameObject.SetActiveRecursively(false);
 			_enemiesPool.Add(enemy);
 		}
@@ -209,12 +209,12 @@ public class GameLogic : MonoBehaviour
 		for(int i = 0; i < OEO_POOL_LENGTH; i++)
 		{
 			OtherEnvironmentObject oeo = null;
-			if(i == 0) oeo = (OtherEnvironmentObject)Instantiate(_bridgePrefab);
-			else if(i >= 1 && i <= 2) oeo = (OtherEnvironmentObject)Instantiate(_house1Prefab);
-			else if(i >= 3 && i <= 4) oeo = (OtherEnvironmentObject)Instantiate(_house2Prefab);
-			else if(i >= 5 && i <= 6) oeo = (OtherEnvironmentObject)Instantiate(_house3Prefab);
-			else if(i >= 7 && i <= 8) oeo = (OtherEnvironmentObject)Instantiate(_pitPrefab);
-			else oeo = (OtherEnvironmentObject)Instantiate(_brokenCarPrefab);
+			if(i == 0) oeo = Instantiate(_bridgePrefab);
+			else if(i >= 1 && i <= 2) oeo = Instantiate(_house1Prefab);
+			else if(i >= 3 && i <= 4) oeo = Instantiate(_house2Prefab);
+			else if(i >= 5 && i <= 6) oeo = Instantiate(_house3Prefab);
+			else if(i >= 7 && i <= 8) oeo = Instantiate(_pitPrefab);
+			else oeo = Instantiate(_brokenCarPrefab);
 			oeo.gameObject.SetActiveRecursively(false);
 			_otherEnvironmentObjectsPool.Add(oeo);
 		}
@@ -228,26 +228,26 @@ public class GameLogic : MonoBehaviour
 			{
 				case 0:
 				{
-					if(i < 8) palm = (Palm)Instantiate(_palm1Prefab);
-					else palm = (Palm)Instantiate(_palm2Prefab);
+					if(i < 8) palm = Instantiate(_palm1Prefab);
+					else palm = Instantiate(_palm2Prefab);
 					break;
 				}
 				case 1:
 				{
-					if(i % 4 == 0) palm = (Palm)Instantiate(_cactus1Prefab);
-					else if(i % 4 == 1) palm = (Palm)Instantiate(_cactus2Prefab);
-					else if(i % 4 == 2) palm = (Palm)Instantiate(_cactus3Prefab);
-					else if(i % 4 == 3) palm = (Palm)Instantiate(_cactus4Prefab);
+					if(i % 4 == 0) palm = Instantiate(_cactus1Prefab);
+					else if(i % 4 == 1) palm = Instantiate(_cactus2Prefab);
+					else if(i % 4 == 2) palm = Instantiate(_cactus3Prefab);
+					else if(i % 4 == 3) palm = Instantiate(_cactus4Prefab);
 					break;
 				}
 				case 2:
 				{
 					// Slot 0 takes the elka4 prefab; slots that are multiples of 3 take elka1 from
 					// slot 3 on.
-					if(i == 0) palm = (Palm)Instantiate(_elka4Prefab);
-					else if(i % 3 == 0) palm = (Palm)Instantiate(_elka1Prefab);
-					else if(i % 3 == 1) palm = (Palm)Instantiate(_elka2Prefab);
-					else if(i % 3 == 2) palm = (Palm)Instantiate(_elka3Prefab);
+					if(i == 0) palm = Instantiate(_elka4Prefab);
+					else if(i % 3 == 0) palm = Instantiate(_elka1Prefab);
+					else if(i % 3 == 1) palm = Instantiate(_elka2Prefab);
+					else if(i % 3 == 2) palm = Instantiate(_elka3Prefab);
 					break;
 				}
 			}
@@ -262,7 +262,7 @@ public class GameLogic : MonoBehaviour
 		_coinsPool = new List<PowerUp>();
 		for(int i = 0; i < COINS_POOL_LENGTH; i++)
 		{
-			PowerUp coin = (PowerUp)Instantiate(_coinPrefab);
+			PowerUp coin = Instantiate(_coinPrefab);
 			coin.gameObject.SetActiveRecursively(false);
 			_coinsPool.Add(coin);
 		}
@@ -270,7 +270,7 @@ public class GameLogic : MonoBehaviour
 		_healthPacksPool = new List<PowerUp>();
 		for(int i = 0; i < HEALTH_PACKS_POOL_LENGTH; i++)
 		{
-			PowerUp healthPack = (PowerUp)Instantiate(_healthPackPrefab);
+			PowerUp healthPack = Instantiate(_healthPackPrefab);
 			healthPack.gameObject.SetActiveRecursively(false);
 			_healthPacksPool.Add(healthPack);
 		}

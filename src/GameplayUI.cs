@@ -20,9 +20,6 @@ public class GameplayUI : MonoBehaviour {
 
     private bool _tutorialViewed;
 
-    public GameplayUI() {
-    }
-
     public void init() {
         this._text = new UIText(_mainToolkit, "moto_font", "moto_font.png");
 

@@ -44,9 +44,6 @@ public class InGameHUD : MonoBehaviour {
 
     private float screen_size;
 
-    public InGameHUD() {
-    }
-
     public void init(ref UIText text, ref UIToolkit mainToolkit) {
 
         screen_size = StoreManager.instance.screen_size;
@@ -190,7 +187,7 @@ public class InGameHUD : MonoBehaviour {
     }
 
     public void customUpdate(int motorcycleHealth, int coinsCollected, int score, float motorcycleSpeed, bool motorcycleBrakeEnabled) {
-        _healthBar.value = (float)motorcycleHealth * 0.01f;
+        _healthBar.value = motorcycleHealth * 0.01f;
         _scoreText.text = "" + score;
         _coinsText.text = "" + coinsCollected;
         _speedometerArrowRotation = 240f - ((motorcycleSpeed) * (100000f) * 0.00125f) +  UnityEngine.Random.Range(-1f, 2f);

@@ -243,14 +243,14 @@ public class LoseHUD : MonoBehaviour
         if (coinsNeed > coinsCurrent)
         {            
             timer++;            
-            float i = easeOutCubic(timer, (float)coinsCurrent, (float)(coinsNeed - coinsCurrent), 45f);
+            float i = easeOutCubic(timer, coinsCurrent, coinsNeed - coinsCurrent, 45f);
             _totalCoinsText.text = "TOTAL COINS: " + ((int)i).ToString();
             if (timer <= 30)
             {
                 float j = easeOutCubic(timer, 1.1f * screen_size, -0.3f * screen_size, 30f);
                 _totalCoinsText.textScale = j;
             }
-            if (i >= (float)coinsNeed)
+            if (i >= coinsNeed)
             {
                 coinsCurrent = coinsNeed;
                 timer = 0;
@@ -263,9 +263,7 @@ public class LoseHUD : MonoBehaviour
     /// 150.
     /// </summary>
     private float easeOutCubic(float t, float b, float c, float d) {
-		float num = c;
-		float timeScale = t / d - 1f;
-		t = timeScale;
-		return num * (timeScale * t * t + 1f) + b;
+		t = t / d - 1f;
+		return c * (t * t * t + 1f) + b;
 	}
 }

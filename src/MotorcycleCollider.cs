@@ -33,7 +33,7 @@ public class MotorcycleCollider : MonoBehaviour
 			if (soundNeeded) {
 				_motorcycle.GetComponent<AudioSource>().PlayOneShot(_motorcycle._au_hitSound, 0.5f);
 				
-				_sparks = Instantiate(_sparksPrefab) as ParticleSystem;
+				_sparks = Instantiate(_sparksPrefab);
 				_sparks.transform.position = _motorcycle._container.transform.position;
 				// Destroys the spawned sparks object after 0.5 s.
 				Destroy(_sparks.gameObject, 0.5f);
