@@ -132,8 +132,8 @@ public class DailyRewardHUD : MonoBehaviour
 
     private void backButtonClick(UIButton sender)
     {
-        // Layer 5 is the same layer the main menu play button opens when no reward is due.
-        _menuLogic._menuUI.setActiveLayer(5);
+        // The same layer the main menu play button opens when no reward is due.
+        _menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_ENVIRONMENT_SELECT);
     }
 
     public void setVisibility(bool visible)

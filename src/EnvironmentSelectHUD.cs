@@ -171,12 +171,12 @@ public class EnvironmentSelectHUD : MonoBehaviour
 
     private void backButtonClick(UIButton sender)
     {
-        _menuLogic._menuUI.setActiveLayer(1);
+        _menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_MAIN_MENU);
     }
 
     private void buyButtonClick(UIButton sender)
     {
-        // On success the HUD is refreshed to show the go button; on failure it opens layer 8.
+        // On success the HUD is refreshed to show the go button; on failure it opens the message layer.
         bool buyStatus = ProgressManager.buyEnvironment(_currentEnvironment);
         if (buyStatus == true)
         {
@@ -184,13 +184,13 @@ public class EnvironmentSelectHUD : MonoBehaviour
         }
         else
         {
-            _menuLogic._menuUI.setActiveLayer(8);
+            _menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_MESSAGE);
         }
     }
 
     private void shopButtonClick(UIButton sender)
     {
-        _menuLogic._menuUI.setActiveLayer(7);
+        _menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_SHOP);
     }
 
     private void prevButtonClick(UIButton sender)
@@ -208,7 +208,7 @@ public class EnvironmentSelectHUD : MonoBehaviour
     private void goButtonClick(UIButton sender)
     {
         _menuLogic.isMainMenu = false;
-        _menuLogic._menuUI.setActiveLayer(2);
+        _menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_MOTORCYCLE_SELECT);
     }
 
     public void setVisibility(bool visible)

@@ -92,7 +92,7 @@ public class GameLogic : MonoBehaviour
 			// the audio playing.
 			if(_isPaused)
 			{
-				_gameplayUI.setActiveLayer(2);
+				_gameplayUI.setActiveLayer(GameplayUI.LAYER_PAUSE);
 				_motorcycle.pauseParticles();
 				
 				if(ProgressManager._helpViewed)
@@ -104,7 +104,7 @@ public class GameLogic : MonoBehaviour
 			}
 			else
 			{
-				_gameplayUI.setActiveLayer(1);
+				_gameplayUI.setActiveLayer(GameplayUI.LAYER_INGAME);
 				_motorcycle.resumeParticles();
 				
 				// On resume, sound is turned back on only if it is enabled, so a player's mute
@@ -136,7 +136,7 @@ public class GameLogic : MonoBehaviour
 				StoreManager.instance.flurryLogEventWithParams("Game_Finished", "moto_" + Motorcycle._type, "score_" + (int)_score, "coins_" + _coinsCollected);
 				StoreManager.instance.unlockScreen();
 				_gameplayUI._loseMenu.setParameters((int)_score, _coinsCollected, ProgressManager.newBikeAvailable());
-				_gameplayUI.setActiveLayer(3);
+				_gameplayUI.setActiveLayer(GameplayUI.LAYER_LOSE);
 				
 				// Ads show only to players who have not removed ads and have more than 600 coins
 				// in total. The two rolls are independent: 40% interstitial, otherwise 50% of the
@@ -147,7 +147,7 @@ public class GameLogic : MonoBehaviour
 					else if(Random.value > 0.5f) StoreManager.instance.showChartBoostAd();
 				}
 			}
-			else _gameplayUI.setActiveLayer(1);
+			else _gameplayUI.setActiveLayer(GameplayUI.LAYER_INGAME);
 		}
 	}
 	
@@ -164,10 +164,10 @@ public class GameLogic : MonoBehaviour
 		_motorcycle.init();
 		_gameplayUI.init();
 		
-		// Assigning through the setters runs their side effects, setting the UI to layer 1.
+		// Assigning through the setters runs their side effects, setting the UI to the in-game layer.
 		lose = false;
 		isPaused = false;
-		_gameplayUI.setActiveLayer(1);
+		_gameplayUI.setActiveLayer(GameplayUI.LAYER_INGAME);
 
 		// Row order here is what maps Motorcycle._type to a row; it does not follow the field
 		// declaration order (row 3 is Wood1 and row 4 is Moped).
@@ -361,7 +361,7 @@ public class GameLogic : MonoBehaviour
 			if(!isPaused && !lose && !ProgressManager._helpViewed)
 			{
 				isPaused = true;
-				_gameplayUI.setActiveLayer(4);
+				_gameplayUI.setActiveLayer(GameplayUI.LAYER_TUTORIAL);
 			}
 		}
 	}

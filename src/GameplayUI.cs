@@ -37,7 +37,7 @@ public class GameplayUI : MonoBehaviour {
 
     public void setActiveLayer(int layer) {
         switch (layer) {
-            case 1:
+            case LAYER_INGAME:
                 _inGameHUD.setVisibility(true);
                 _inGameHUD.setActivity(true);
 
@@ -54,7 +54,7 @@ public class GameplayUI : MonoBehaviour {
                 }
 
                 break;
-            case 2:
+            case LAYER_PAUSE:
                 _inGameHUD.setVisibility(false);
                 _inGameHUD.setActivity(false);
 
@@ -71,7 +71,7 @@ public class GameplayUI : MonoBehaviour {
                 }
 
                 break;
-            case 3:
+            case LAYER_LOSE:
                 _inGameHUD.setVisibility(false);
                 _inGameHUD.setActivity(false);
 
@@ -88,7 +88,7 @@ public class GameplayUI : MonoBehaviour {
                 }
 
                 break;
-            case 4:
+            case LAYER_TUTORIAL:
                 _inGameHUD.setVisibility(true);
                 _inGameHUD.setActivity(false);
 

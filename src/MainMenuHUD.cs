@@ -98,7 +98,7 @@ public class MainMenuHUD : MonoBehaviour
                 // Tiles are filled before the layer is shown so the list is complete when it
                 // appears.
                 _menuLogic._menuUI._dailyRewardHUD.fillRewardsLayout(ref _menuLogic._menuUI._text, ref _menuLogic._menuUI._mainToolkit);
-                _menuLogic._menuUI.setActiveLayer(6);
+                _menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_DAILY_REWARD);
                 GetComponent<AudioSource>().PlayOneShot(_au_dailyRewardSound);
                 // The reward is applied and saved after the screen is built from the current
                 // counter, so the highlighted day is the one being paid.
@@ -107,23 +107,23 @@ public class MainMenuHUD : MonoBehaviour
             }
             else
             {
-                _menuLogic._menuUI.setActiveLayer(5);
+                _menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_ENVIRONMENT_SELECT);
             }
-            // Set even when nothing was due, so later presses go straight to layer 5.
+            // Set even when nothing was due, so later presses go straight to the environment select.
             GameLogic._checkedForDailyRewardThisSession = true;
         }
         else
-            _menuLogic._menuUI.setActiveLayer(5);
+            _menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_ENVIRONMENT_SELECT);
     }
 
     private void shopButtonClick(UIButton sender)
     {
-        _menuLogic._menuUI.setActiveLayer(7);
+        _menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_SHOP);
     }
 
     private void creditsButtonClick(UIButton sender)
     {
-        _menuLogic._menuUI.setActiveLayer(3);
+        _menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_CREDITS);
     }
 
     private void moreButtonClick(UIButton sender)
@@ -133,7 +133,7 @@ public class MainMenuHUD : MonoBehaviour
 
     private void settingsButtonClick(UIButton sender)
     {
-        _menuLogic._menuUI.setActiveLayer(10);
+        _menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_SETTINGS);
     }
 
     public void setVisibility(bool visible)

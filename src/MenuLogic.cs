@@ -200,12 +200,12 @@ public class MenuLogic : MonoBehaviour
 			transform.Find("SplashScreen").gameObject.SetActive(false);
 			
 			if (isMainMenuSync) {
-				_menuUI.setActiveLayer(1);
+				_menuUI.setActiveLayer(MenuUI.LAYER_MAIN_MENU);
 			} else {
-				_menuUI.setActiveLayer(5);
+				_menuUI.setActiveLayer(MenuUI.LAYER_ENVIRONMENT_SELECT);
 			}
 		} else {
-			_menuUI.setActiveLayer(9);
+			_menuUI.setActiveLayer(MenuUI.LAYER_SPLASH);
 			_splashScreenShown = true;
 			
 			if (!ProgressManager._adsRemoved && !_chartBoostShown) {
@@ -252,13 +252,13 @@ public class MenuLogic : MonoBehaviour
 		
 		if (Input.GetKeyDown(KeyCode.Escape)) 
 		{
-			if (MenuUI._activeLayer == 2) 
+			if (MenuUI._activeLayer == MenuUI.LAYER_MOTORCYCLE_SELECT) 
 			{
-				_menuUI.setActiveLayer(5);
+				_menuUI.setActiveLayer(MenuUI.LAYER_ENVIRONMENT_SELECT);
 			} 
 			else 
 			{
-				_menuUI.setActiveLayer(1);
+				_menuUI.setActiveLayer(MenuUI.LAYER_MAIN_MENU);
 			}
 		}
 	}

@@ -335,12 +335,12 @@ public class MotorcycleSelectHUD : MonoBehaviour
 	void backButtonClick(UIButton sender)
     {
         _menuLogic.isMainMenu = true;
-        _menuLogic._menuUI.setActiveLayer(5);
+        _menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_ENVIRONMENT_SELECT);
     }
 	
     /// <summary>
     /// On a successful purchase the bike models and this screen are refreshed for the same index;
-    /// when the purchase fails, layer 8 is opened.
+    /// when the purchase fails, the message layer is opened.
     /// </summary>
     void buyButtonClick(UIButton sender)
     {
@@ -353,13 +353,13 @@ public class MotorcycleSelectHUD : MonoBehaviour
 		}
 		else
 		{
-			_menuLogic._menuUI.setActiveLayer(8);			
+			_menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_MESSAGE);			
 		}
     }
 	
 	void shopButtonClick(UIButton sender)
     {
-        _menuLogic._menuUI.setActiveLayer(7);
+        _menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_SHOP);
     }
 	
     /// <summary>

@@ -21,7 +21,7 @@ public class SplashScreen : MonoBehaviour
 		// The splash is deactivated before the menu layer is shown and the music starts.
 		gameObject.SetActiveRecursively(false);
 		menuLogic.isMainMenu = true;
-		menuLogic._menuUI.setActiveLayer(1);
+		menuLogic._menuUI.setActiveLayer(MenuUI.LAYER_MAIN_MENU);
 		audioMusic.play();
 		AdsManager.instance.requestAd();
 	}

@@ -110,7 +110,7 @@ public class StoreManager : MonoBehaviour, IStoreListener {
             ProgressManager.inAppCoinsPurchase(500);
             MenuLogic MLogic = GameObject.Find("Main Camera").GetComponent(typeof(MenuLogic)) as MenuLogic;
             if (MLogic) {
-                if (MenuUI._activeLayer == 7) {
+                if (MenuUI._activeLayer == MenuUI.LAYER_SHOP) {
                     MLogic._menuUI._shopHUD.updateState();
                 }
             }
@@ -121,7 +121,7 @@ public class StoreManager : MonoBehaviour, IStoreListener {
             ProgressManager.inAppCoinsPurchase(1500);
             MenuLogic MLogic = GameObject.Find("Main Camera").GetComponent(typeof(MenuLogic)) as MenuLogic;
             if (MLogic) {
-                if (MenuUI._activeLayer == 7) {
+                if (MenuUI._activeLayer == MenuUI.LAYER_SHOP) {
                     MLogic._menuUI._shopHUD.updateState();
                 }
             }
@@ -132,7 +132,7 @@ public class StoreManager : MonoBehaviour, IStoreListener {
             ProgressManager.inAppCoinsPurchase(4500);
             MenuLogic MLogic = GameObject.Find("Main Camera").GetComponent(typeof(MenuLogic)) as MenuLogic;
             if (MLogic) {
-                if (MenuUI._activeLayer == 7) {
+                if (MenuUI._activeLayer == MenuUI.LAYER_SHOP) {
                     MLogic._menuUI._shopHUD.updateState();
                 }
             }
@@ -144,7 +144,7 @@ public class StoreManager : MonoBehaviour, IStoreListener {
             AdsManager.hide();
             MenuLogic MLogic = GameObject.Find("Main Camera").GetComponent(typeof(MenuLogic)) as MenuLogic;
             if (MLogic) {
-                if (MenuUI._activeLayer == 7) {
+                if (MenuUI._activeLayer == MenuUI.LAYER_SHOP) {
                     MLogic._menuUI._shopHUD.updateState();
                 }
             }
