@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class CustomEnvironment : MonoBehaviour {
 	public const int TOTAL_TYPES = 3;
-	public const int ENVIRONMENT_A = 0;
-	public const int ENVIRONMENT_B = 1;
-	public const int ENVIRONMENT_C = 2;
+	public const int ENV_TYPE_FIELD = 0;
+	public const int ENV_TYPE_DESERT = 1;
+	public const int ENV_TYPE_SNOW = 2;
 	
-	public static int _type = ENVIRONMENT_A;
+	public static int _type = ENV_TYPE_FIELD;
 	
 	/// <summary>
 	/// The motorcycle availability and efficiency coefficients. Availability = any efficiency of at least 1. Coefficient exceeding 1 = increased efficiency, any coefficient lower than 1 = decreased efficiency. 

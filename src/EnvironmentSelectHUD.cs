@@ -88,7 +88,7 @@ public class EnvironmentSelectHUD : MonoBehaviour
         UISprite dummy = new UISprite();
         additionalEnvironmentToolkit.addSprite(dummy);
 
-        _environmentSprites = new UISprite[3];
+        _environmentSprites = new UISprite[CustomEnvironment.TOTAL_TYPES];
         _environmentSprites[0] = additionalEnvironmentToolkit.addSprite("env_img_1.png");
         _environmentSprites[1] = additionalEnvironmentToolkit.addSprite("env_img_2.png");
         _environmentSprites[2] = additionalEnvironmentToolkit.addSprite("env_img_3.png");

@@ -223,16 +223,16 @@ public class GameLogic : MonoBehaviour
 		for(int i = 0; i < PALMS_POOL_LENGTH; i++)
 		{
 			Palm palm = null;
-			// The switch only covers environment types 0 to 2; any other type leaves palm null.
+			// The switch only covers the three environment types; any other type leaves palm null.
 			switch(CustomEnvironment._type)
 			{
-				case 0:
+				case CustomEnvironment.ENV_TYPE_FIELD:
 				{
 					if(i < 8) palm = Instantiate(_palm1Prefab);
 					else palm = Instantiate(_palm2Prefab);
 					break;
 				}
-				case 1:
+				case CustomEnvironment.ENV_TYPE_DESERT:
 				{
 					if(i % 4 == 0) palm = Instantiate(_cactus1Prefab);
 					else if(i % 4 == 1) palm = Instantiate(_cactus2Prefab);
@@ -240,7 +240,7 @@ public class GameLogic : MonoBehaviour
 					else if(i % 4 == 3) palm = Instantiate(_cactus4Prefab);
 					break;
 				}
-				case 2:
+				case CustomEnvironment.ENV_TYPE_SNOW:
 				{
 					// Slot 0 takes the elka4 prefab; slots that are multiples of 3 take elka1 from
 					// slot 3 on.
@@ -606,9 +606,9 @@ public class GameLogic : MonoBehaviour
 			if(!_otherEnvironmentObjectsPool[_oeoIndex].gameObject.active)
 			{
 				if((_otherEnvironmentObjectsPool[_oeoIndex]._isBridge && value < 0.1f)
-			   || (CustomEnvironment._type == 0 && _otherEnvironmentObjectsPool[_oeoIndex]._isHouse && value < 0.6f)
-			   || (CustomEnvironment._type == 1 && _otherEnvironmentObjectsPool[_oeoIndex]._isHouse && value < 0.2f)
-			   || (CustomEnvironment._type == 2 && _otherEnvironmentObjectsPool[_oeoIndex]._isHouse && value < 0.6f)
+			   || (CustomEnvironment._type == CustomEnvironment.ENV_TYPE_FIELD && _otherEnvironmentObjectsPool[_oeoIndex]._isHouse && value < 0.6f)
+			   || (CustomEnvironment._type == CustomEnvironment.ENV_TYPE_DESERT && _otherEnvironmentObjectsPool[_oeoIndex]._isHouse && value < 0.2f)
+			   || (CustomEnvironment._type == CustomEnvironment.ENV_TYPE_SNOW && _otherEnvironmentObjectsPool[_oeoIndex]._isHouse && value < 0.6f)
 			   || (_otherEnvironmentObjectsPool[_oeoIndex]._isPit && value < 0.4f)
 			   || (_otherEnvironmentObjectsPool[_oeoIndex]._isBrokenCar && value < 0.5f))
 				{

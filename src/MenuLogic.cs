@@ -93,13 +93,13 @@ public class MenuLogic : MonoBehaviour
 				// deciding what the currently selected bike can be
 				if (!CustomEnvironment.getMotoAvailableInEnvironment(Motorcycle._type)) {
 					switch (_currentSelectedEnvironmentIndex) {
-					case 0:
+					case CustomEnvironment.ENV_TYPE_FIELD:
 						Motorcycle._type = 0;
 						break;
-					case 1:
+					case CustomEnvironment.ENV_TYPE_DESERT:
 						Motorcycle._type = 4;
 						break;
-					case 2:
+					case CustomEnvironment.ENV_TYPE_SNOW:
 						Motorcycle._type = 7;
 						break;
 					}

@@ -273,10 +273,10 @@ public class Motorcycle : MonoBehaviour {
 		}
 		set {
 			_offRoad	= value;
-			// Dust is toggled only in environment type 0, and only when the first emitter's state
+			// Dust is toggled only in the field environment, and only when the first emitter's state
 			// differs; that emitter's state stands in for all of them. This needs init to have run
 			// first, because _dustParticles is created there.
-			if (CustomEnvironment._type == 0 && _dustParticles[0].gameObject.active != value) {
+			if (CustomEnvironment._type == CustomEnvironment.ENV_TYPE_FIELD && _dustParticles[0].gameObject.active != value) {
 				for (int i = 0; i < _dustParticles.Length; i++) {
 					_dustParticles[i].gameObject.SetActiveRecursively(value);
 				}
@@ -455,14 +455,14 @@ public class Motorcycle : MonoBehaviour {
 
 		for (int i = 0; i < _dustParticles.Length; i++) {
 			switch (CustomEnvironment._type) {
-			case CustomEnvironment.ENVIRONMENT_A:
+			case CustomEnvironment.ENV_TYPE_FIELD:
 				// The green channel here is OFFROAD_HEALTH_VANISHER, which is 0.1.
 				_dustParticles[i].startColor	= new Color(0.0f, OFFROAD_HEALTH_VANISHER, 0.0f, 1.0f);
 				break;
-			case CustomEnvironment.ENVIRONMENT_B:
+			case CustomEnvironment.ENV_TYPE_DESERT:
 				_dustParticles[i].startColor	= new Color(0.9f, 0.75f, 0.7f, 1.0f);
 				break;
-			case CustomEnvironment.ENVIRONMENT_C:
+			case CustomEnvironment.ENV_TYPE_SNOW:
 				_dustParticles[i].startColor	= new Color(0.9f, 0.9f, 0.9f, 1.0f);
 				break;
 			}
@@ -991,7 +991,7 @@ public class Motorcycle : MonoBehaviour {
 		} else {
 			// On the road in a FIELD environment, this type still loses health at the same rate as
 			// off road.
-			if (CustomEnvironment._type == CustomEnvironment.ENVIRONMENT_A) {
+			if (CustomEnvironment._type == CustomEnvironment.ENV_TYPE_FIELD) {
 				health -= OFFROAD_HEALTH_VANISHER * _speed * deltaTime;
 			}
 		}

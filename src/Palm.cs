@@ -29,9 +29,9 @@ public class Palm : MonoBehaviour, CollidingObject
 		set
 		{
 			_lane = value;
-			// Scenery type 1 widens the random spread by 1.5×. A right palm normally lands at x
-			// 8.5 to 13.5; with type 1 it lands at 8.5 to 16.
-			if(CustomEnvironment._type != 1)
+			// The desert widens the random spread by 1.5×. A right palm normally lands at x 8.5 to
+			// 13.5; in the desert it lands at 8.5 to 16.
+			if(CustomEnvironment._type != CustomEnvironment.ENV_TYPE_DESERT)
 			{
 				if(_lane == LEFT_LANE)
 				{

@@ -66,10 +66,10 @@ public class ProgressManager : MonoBehaviour
 		}
 		
 		
-		_environmentStatus = new bool[3];
-		for(int i = 0; i < 3; i++)
+		_environmentStatus = new bool[CustomEnvironment.TOTAL_TYPES];
+		for(int i = 0; i < CustomEnvironment.TOTAL_TYPES; i++)
 		{
-			if(i == 0)
+			if(i == CustomEnvironment.ENV_TYPE_FIELD)
 			{
 				_environmentStatus[i] = true;
 			}
@@ -151,8 +151,8 @@ public class ProgressManager : MonoBehaviour
 			}
 		}
 		
-		_environmentStatus = new bool[3];
-		for(int i = 0; i < 3; i++)
+		_environmentStatus = new bool[CustomEnvironment.TOTAL_TYPES];
+		for(int i = 0; i < CustomEnvironment.TOTAL_TYPES; i++)
 		{
 			_environmentStatus[i] = System.Convert.ToBoolean(PlayerPrefs.GetString(SaveKeys.NA_ENVIRONMENT_STATUS+i));
 		}
@@ -205,7 +205,7 @@ public class ProgressManager : MonoBehaviour
 		{
 			PlayerPrefs.SetString(SaveKeys.NA_MOTORCYCLE_STATUS+i, _motorcyclesStatus[i].ToString());
 		}
-		for(int i = 0; i < 3; i++)
+		for(int i = 0; i < CustomEnvironment.TOTAL_TYPES; i++)
 		{
 			PlayerPrefs.SetString(SaveKeys.NA_ENVIRONMENT_STATUS+i, _environmentStatus[i].ToString());
 		}
