@@ -169,18 +169,17 @@ public class GameLogic : MonoBehaviour
 		isPaused = false;
 		_gameplayUI.setActiveLayer(GameplayUI.LAYER_INGAME);
 
-		// Row order here is what maps Motorcycle._type to a row; it does not follow the field
-		// declaration order (row 3 is Wood1 and row 4 is Moped).
-		_gameLogicVars = new float[9][];
-		_gameLogicVars[0] = _gameLogicVarsForScooter;
-		_gameLogicVars[1] = _gameLogicVarsForHarley;
-		_gameLogicVars[2] = _gameLogicVarsForHonda;
-		_gameLogicVars[3] = _gameLogicVarsForWood1;
-		_gameLogicVars[4] = _gameLogicVarsForMoped;
-		_gameLogicVars[5] = _gameLogicVarsForQuadro;
-		_gameLogicVars[6] = _gameLogicVarsForWood2;
-		_gameLogicVars[7] = _gameLogicVarsForSnow1;
-		_gameLogicVars[8] = _gameLogicVarsForSnow2;
+		// One row per bike type, indexed by Motorcycle._type.
+		_gameLogicVars = new float[Motorcycle.TOTAL_TYPES][];
+		_gameLogicVars[Motorcycle.TYPE_SCOOTER] = _gameLogicVarsForScooter;
+		_gameLogicVars[Motorcycle.TYPE_HARLEY] = _gameLogicVarsForHarley;
+		_gameLogicVars[Motorcycle.TYPE_HONDA] = _gameLogicVarsForHonda;
+		_gameLogicVars[Motorcycle.TYPE_WOOD1] = _gameLogicVarsForWood1;
+		_gameLogicVars[Motorcycle.TYPE_MOPED] = _gameLogicVarsForMoped;
+		_gameLogicVars[Motorcycle.TYPE_QUADRO] = _gameLogicVarsForQuadro;
+		_gameLogicVars[Motorcycle.TYPE_WOOD2] = _gameLogicVarsForWood2;
+		_gameLogicVars[Motorcycle.TYPE_SNOW1] = _gameLogicVarsForSnow1;
+		_gameLogicVars[Motorcycle.TYPE_SNOW2] = _gameLogicVarsForSnow2;
 		
 		_sunLight.color = _sunlightColors[CustomEnvironment._type];
 		_customTerrain.setEnvironment();

@@ -55,7 +55,7 @@ public class MenuLogic : MonoBehaviour
 		set {
 			// Only indices 0 to 8 are accepted, matching the nine motorcycles; other values are
 			// ignored silently and leave the selection unchanged.
-			if (value >= 0 && value < 9) {
+			if (value >= 0 && value < Motorcycle.TOTAL_TYPES) {
 				// Direction compares the resting slot with the target bike's current z, so
 				// re-selecting the bike already at the slot gives idle.
 				if (MOTORCYCLE_POSITION.z > _motorcycles[value].transform.position.z) {
@@ -94,13 +94,13 @@ public class MenuLogic : MonoBehaviour
 				if (!CustomEnvironment.getMotoAvailableInEnvironment(Motorcycle._type)) {
 					switch (_currentSelectedEnvironmentIndex) {
 					case CustomEnvironment.ENV_TYPE_FIELD:
-						Motorcycle._type = 0;
+						Motorcycle._type = Motorcycle.TYPE_SCOOTER;
 						break;
 					case CustomEnvironment.ENV_TYPE_DESERT:
-						Motorcycle._type = 4;
+						Motorcycle._type = Motorcycle.TYPE_MOPED;
 						break;
 					case CustomEnvironment.ENV_TYPE_SNOW:
-						Motorcycle._type = 7;
+						Motorcycle._type = Motorcycle.TYPE_SNOW1;
 						break;
 					}
 				}
@@ -285,8 +285,8 @@ public class MenuLogic : MonoBehaviour
 			// Scroll-away runs until bike 0 reaches about -z of the resting slot, that is -5 plus
 			// one step.
 			if (_motorcycles[0].transform.position.z > (MOTORCYCLE_POSITION.z - MOTORCYCLE_POSITION.z * 2) + SWITCH_MOTORCYCLE_SPEED) {
-				// Loops use a fixed count of 9, so _motorcycles must hold at least nine entries.
-				for (int i = 0; i < 9; i++) {
+				// Loops run over every bike type, so _motorcycles must hold at least that many entries.
+				for (int i = 0; i < Motorcycle.TOTAL_TYPES; i++) {
 					_motorcycles[i].transform.Translate(0, 0, -SWITCH_MOTORCYCLE_SPEED * _deltaTime);
 				}
 			} else {
@@ -294,7 +294,7 @@ public class MenuLogic : MonoBehaviour
 			}
 		} else if (_scrollIn) {
 			if (_motorcycles[currentSelectedMotorcycleIndex].transform.position.z < MOTORCYCLE_POSITION.z - SWITCH_MOTORCYCLE_SPEED) {
-				for (int i = 0; i < 9; i++) {
+				for (int i = 0; i < Motorcycle.TOTAL_TYPES; i++) {
 					_motorcycles[i].transform.Translate(0, 0, SWITCH_MOTORCYCLE_SPEED * _deltaTime);
 				}
 			} else {
@@ -374,14 +374,14 @@ public class MenuLogic : MonoBehaviour
 				_motoBodies[i].GetComponent<Renderer>().material = _motoMaterials[_motoMaterials.Length - 1];
 				_motoChuvaks[i].GetComponent<Renderer>().material = _motoMaterials[_motoMaterials.Length - 1];
 				
-				// Bikes 3 and 6 have no child parts toggled; bike 0 toggles two children and
-				// others toggle one.
+				// The two wood bikes have no child parts toggled; the scooter toggles two children
+				// and others toggle one.
 				switch (i) {
-				case 3:
+				case Motorcycle.TYPE_WOOD1:
 					break;
-				case 6:
+				case Motorcycle.TYPE_WOOD2:
 					break;
-				case 0:
+				case Motorcycle.TYPE_SCOOTER:
 					_motorcycles[i].transform.GetChild(0).gameObject.SetActiveRecursively(false);
 					_motorcycles[i].transform.GetChild(1).gameObject.SetActiveRecursively(false);
 					break;
@@ -394,11 +394,11 @@ public class MenuLogic : MonoBehaviour
 				_motoChuvaks[i].GetComponent<Renderer>().material = _chuvakMaterial;
 				
 				switch (i) {
-				case 3:
+				case Motorcycle.TYPE_WOOD1:
 					break;
-				case 6:
+				case Motorcycle.TYPE_WOOD2:
 					break;
-				case 0:
+				case Motorcycle.TYPE_SCOOTER:
 					_motorcycles[i].transform.GetChild(0).gameObject.SetActiveRecursively(true);
 					_motorcycles[i].transform.GetChild(1).gameObject.SetActiveRecursively(true);
 					break;

@@ -321,12 +321,12 @@ public class Motorcycle : MonoBehaviour {
 				_container.transform.rotation = Quaternion.Euler(0.0f, 0.0f, 0.0f);
 				// The crash pose depends on the type group: bikes are laid on their side, quad and
 				// snow types are flipped and lifted 0.75, and the Harley is only levelled.
-				if (_type == 0 || _type == 2 || _type == 4 || _type == 3 || _type == 6) {
+				if (_type == TYPE_SCOOTER || _type == TYPE_HONDA || _type == TYPE_MOPED || _type == TYPE_WOOD1 || _type == TYPE_WOOD2) {
 					_motoBodyMesh.transform.rotation = Quaternion.Euler(0.0f, 180.0f, 90.0f);
-				} else if (_type == 5 || _type == 7 || _type == 8) {
+				} else if (_type == TYPE_QUADRO || _type == TYPE_SNOW1 || _type == TYPE_SNOW2) {
 					_motoBodyMesh.transform.rotation = Quaternion.Euler(90.0f, 0.0f, 0.0f);
 					_motoBodyMesh.transform.Translate(0.0f, 0.75f, 0.0f, _gizmo);
-				} else if (_type == 1) {
+				} else if (_type == TYPE_HARLEY) {
 					_motoBodyMesh.transform.rotation = Quaternion.Euler(0.0f, 0.0f, 0.0f);
 				}
 				_driverMesh.transform.rotation = Quaternion.Euler(0.0f, 90.0f, 180.0f);

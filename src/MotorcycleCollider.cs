@@ -93,8 +93,8 @@ public class MotorcycleCollider : MonoBehaviour
 				if (Mathf.Abs(angle) <= 90 && Mathf.Abs(angle) >= -90) {
 					_motorcycle._rotationY = - movePower * AFTER_COLLISION_MULTIPLIER;
 					
-					// Bikes 5, 7 and 8 lean half as far after a hit.
-					if (Motorcycle._type != 5 && Motorcycle._type != 7 && Motorcycle._type != 8) {
+					// The quad and the snow bikes lean half as far after a hit.
+					if (Motorcycle._type != Motorcycle.TYPE_QUADRO && Motorcycle._type != Motorcycle.TYPE_SNOW1 && Motorcycle._type != Motorcycle.TYPE_SNOW2) {
 						_motorcycle._rotationZ = movePower * AFTER_COLLISION_MULTIPLIER;
 					} else {
 						_motorcycle._rotationZ = movePower * AFTER_COLLISION_MULTIPLIER * 0.5f;
@@ -104,7 +104,7 @@ public class MotorcycleCollider : MonoBehaviour
 				} else {
 					_motorcycle._rotationY = movePower * AFTER_COLLISION_MULTIPLIER;
 					
-					if (Motorcycle._type != 5 && Motorcycle._type != 7 && Motorcycle._type != 8) {
+					if (Motorcycle._type != Motorcycle.TYPE_QUADRO && Motorcycle._type != Motorcycle.TYPE_SNOW1 && Motorcycle._type != Motorcycle.TYPE_SNOW2) {
 						_motorcycle._rotationZ = - movePower * AFTER_COLLISION_MULTIPLIER;
 					} else {
 						_motorcycle._rotationZ = - movePower * AFTER_COLLISION_MULTIPLIER * 0.5f;

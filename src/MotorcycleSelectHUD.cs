@@ -16,8 +16,8 @@ public class MotorcycleSelectHUD : MonoBehaviour
 	static private int[] _snow1Chart = new int[]{4,4,10};
 	static private int[] _snow2Chart = new int[]{7,6,8};
 	/// <summary>
-	/// Filled in init in a fixed order; the slot index is the bike index passed to setNewIndex, so
-	/// reordering breaks the match with ProgressManager costs and unlock state.
+	/// Filled in init, one chart per bike type; the slot index is the bike index passed to
+	/// setNewIndex.
 	/// </summary>
 	static private int[][] _motoCharts;
 	
@@ -69,35 +69,33 @@ public class MotorcycleSelectHUD : MonoBehaviour
     {
 		screen_size = _menuLogic.screen_size;
 		
-		// Array size 9 must agree with every loop bound of 9 in this class and with the number of
-		// charts assigned below.
-		_motoCharts = new int[9][];
-		_motoCharts[0] = _scooterChart;
-		_motoCharts[1] = _harleyChart;
-		_motoCharts[2] = _hondaChart;
-		_motoCharts[3] = _wood1Chart;
-		_motoCharts[4] = _mopedChart;
-		_motoCharts[5] = _quadroChart;
-		_motoCharts[6] = _wood2Chart;
-		_motoCharts[7] = _snow1Chart;
-		_motoCharts[8] = _snow2Chart;
+		_motoCharts = new int[Motorcycle.TOTAL_TYPES][];
+		_motoCharts[Motorcycle.TYPE_SCOOTER] = _scooterChart;
+		_motoCharts[Motorcycle.TYPE_HARLEY] = _harleyChart;
+		_motoCharts[Motorcycle.TYPE_HONDA] = _hondaChart;
+		_motoCharts[Motorcycle.TYPE_WOOD1] = _wood1Chart;
+		_motoCharts[Motorcycle.TYPE_MOPED] = _mopedChart;
+		_motoCharts[Motorcycle.TYPE_QUADRO] = _quadroChart;
+		_motoCharts[Motorcycle.TYPE_WOOD2] = _wood2Chart;
+		_motoCharts[Motorcycle.TYPE_SNOW1] = _snow1Chart;
+		_motoCharts[Motorcycle.TYPE_SNOW2] = _snow2Chart;
 		
 		
-		_characteristicsUniversalContainers = new UIVerticalLayout[9];
+		_characteristicsUniversalContainers = new UIVerticalLayout[Motorcycle.TOTAL_TYPES];
 		
-		_charSpeedContainers = new UISprite[9];
-		_characteristicsMotoSpeedBracketsLayouts = new UIHorizontalLayout[9];
-		_characteristicsMotoSpeedTexts = new UITextInstance[9];
+		_charSpeedContainers = new UISprite[Motorcycle.TOTAL_TYPES];
+		_characteristicsMotoSpeedBracketsLayouts = new UIHorizontalLayout[Motorcycle.TOTAL_TYPES];
+		_characteristicsMotoSpeedTexts = new UITextInstance[Motorcycle.TOTAL_TYPES];
 		
-		_charSteeringContainers = new UISprite[9];
-		_characteristicsMotoSteeringBracketsLayouts = new UIHorizontalLayout[9];
-		_characteristicsMotoSteeringTexts = new UITextInstance[9];
+		_charSteeringContainers = new UISprite[Motorcycle.TOTAL_TYPES];
+		_characteristicsMotoSteeringBracketsLayouts = new UIHorizontalLayout[Motorcycle.TOTAL_TYPES];
+		_characteristicsMotoSteeringTexts = new UITextInstance[Motorcycle.TOTAL_TYPES];
 		
-		_charHealthContainers = new UISprite[9];
-		_characteristicsMotoHealthBracketsLayouts = new UIHorizontalLayout[9];
-		_characteristicsMotoHealthTexts = new UITextInstance[9];
+		_charHealthContainers = new UISprite[Motorcycle.TOTAL_TYPES];
+		_characteristicsMotoHealthBracketsLayouts = new UIHorizontalLayout[Motorcycle.TOTAL_TYPES];
+		_characteristicsMotoHealthTexts = new UITextInstance[Motorcycle.TOTAL_TYPES];
 		
-        for(int i = 0; i < 9; i++)
+        for(int i = 0; i < Motorcycle.TOTAL_TYPES; i++)
         {
             // Negative spacing makes the three stat rows overlap vertically; at screen_size 1.6
             // this is (int)(-15) = -15.
@@ -389,7 +387,7 @@ public class MotorcycleSelectHUD : MonoBehaviour
     {		
 		_visible = visible;
 		
-		for(int i = 0; i < 9; i++)
+		for(int i = 0; i < Motorcycle.TOTAL_TYPES; i++)
 		{
 			_characteristicsMotoSpeedBracketsLayouts[i].hidden = !visible;
 			_characteristicsMotoSteeringBracketsLayouts[i].hidden = !visible;

@@ -51,11 +51,11 @@ public class ProgressManager : MonoBehaviour
 		_milesDriven = 0f;
 		_helpViewed = false;
 		
-		_motorcyclesStatus = new bool[9];
-		for(int i = 0; i < 9; i++)
+		_motorcyclesStatus = new bool[Motorcycle.TOTAL_TYPES];
+		for(int i = 0; i < Motorcycle.TOTAL_TYPES; i++)
 		{
-			// Bikes 0, 4 and 7 start unlocked.
-			if(i == 0 || i == 4 || i == 7)
+			// The scooter, the moped and the first snow bike start unlocked.
+			if(i == Motorcycle.TYPE_SCOOTER || i == Motorcycle.TYPE_MOPED || i == Motorcycle.TYPE_SNOW1)
 			{
 				_motorcyclesStatus[i] = true;
 			}
@@ -103,11 +103,11 @@ public class ProgressManager : MonoBehaviour
 		
 		
 		//Motorcycles will retain unlocking data even after new bike indexes were made
-		_motorcyclesStatus = new bool[9];
+		_motorcyclesStatus = new bool[Motorcycle.TOTAL_TYPES];
 		//if new bikes are already added
-		if(PlayerPrefs.HasKey(SaveKeys.NA_MOTORCYCLE_STATUS+(9 - 1)))
+		if(PlayerPrefs.HasKey(SaveKeys.NA_MOTORCYCLE_STATUS+(Motorcycle.TOTAL_TYPES - 1)))
 		{
-			for(int i = 0; i < 9; i++)
+			for(int i = 0; i < Motorcycle.TOTAL_TYPES; i++)
 			{
 				_motorcyclesStatus[i] = System.Convert.ToBoolean(PlayerPrefs.GetString(SaveKeys.NA_MOTORCYCLE_STATUS+i));
 			}
@@ -117,7 +117,7 @@ public class ProgressManager : MonoBehaviour
 			
 			// Remaps a 7-slot save. Old slots 0 to 2 stay at 0 to 2, old 3 and 4 move to 4 and 5,
 			// and old 5 and 6 move to 7 and 8.
-			for(int i = 0; i < 9; i++)
+			for(int i = 0; i < Motorcycle.TOTAL_TYPES; i++)
 			{
 				//Old bikes
 				if(i < 3)
@@ -201,7 +201,7 @@ public class ProgressManager : MonoBehaviour
 		PlayerPrefs.SetInt(SaveKeys.INT_ALL_TIME_COINS, _allTimeCoins);
 		PlayerPrefs.SetFloat(SaveKeys.FLOAT_MILES_DRIVEN, _milesDriven);
 		PlayerPrefs.SetString(SaveKeys.BOOL_HELP_VIEWED, _helpViewed.ToString());
-		for(int i = 0; i < 9; i++)
+		for(int i = 0; i < Motorcycle.TOTAL_TYPES; i++)
 		{
 			PlayerPrefs.SetString(SaveKeys.NA_MOTORCYCLE_STATUS+i, _motorcyclesStatus[i].ToString());
 		}
@@ -257,7 +257,7 @@ public class ProgressManager : MonoBehaviour
 	
 	public static bool newBikeAvailable()
 	{
-		for(int i = 0; i < 9; i++)
+		for(int i = 0; i < Motorcycle.TOTAL_TYPES; i++)
 		{
 			if(getMotorcycleUnlockedStatus(i) == false && ableToBuyMotorcycle(i) == true)
 			{
