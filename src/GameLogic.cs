@@ -335,7 +335,7 @@ public class GameLogic : MonoBehaviour
 
 			// Without nitro, or while braking, scoring runs at 20% of the nitro rate. The bike
 			// coefficient is raised to the fourth power, so 1.2 gives about 2.07×.
-			if(!_motorcycle.nitroEnabled || _motorcycle.brake) _score += _motorcycle._speed * _motorcycle._scoreMultiplier * .2f * _deltaTime * 100 * Mathf.Pow(CustomEnvironment.getMotoCoefficient(Motorcycle._type), 4);
+			if(!_motorcycle.nitroEnabled || _motorcycle.brake) _score += _motorcycle._speed * _motorcycle._scoreMultiplier * Motorcycle.NO_NITRO_SCORE_MULTIPLIER * _deltaTime * 100 * Mathf.Pow(CustomEnvironment.getMotoCoefficient(Motorcycle._type), 4);
 			else _score += _motorcycle._speed * _motorcycle._scoreMultiplier * _deltaTime * 100 * Mathf.Pow(CustomEnvironment.getMotoCoefficient(Motorcycle._type), 4);
 			
 			_milesDriven = _motorcycle._coveredDistance * DISTANCE_MILE_MULTIPLIER;

@@ -456,8 +456,7 @@ public class Motorcycle : MonoBehaviour {
 		for (int i = 0; i < _dustParticles.Length; i++) {
 			switch (CustomEnvironment._type) {
 			case CustomEnvironment.ENV_TYPE_FIELD:
-				// The green channel here is OFFROAD_HEALTH_VANISHER, which is 0.1.
-				_dustParticles[i].startColor	= new Color(0.0f, OFFROAD_HEALTH_VANISHER, 0.0f, 1.0f);
+				_dustParticles[i].startColor	= new Color(0.0f, 0.1f, 0.0f, 1.0f);
 				break;
 			case CustomEnvironment.ENV_TYPE_DESERT:
 				_dustParticles[i].startColor	= new Color(0.9f, 0.75f, 0.7f, 1.0f);
@@ -544,12 +543,8 @@ public class Motorcycle : MonoBehaviour {
 	}
 	private void inputUpdate() {
 		// Tilt is low-pass filtered: new = clamp(x, -0.4, 0.4) * 0.2 + previous * 0.8, so a sudden
-		// tilt eases in. Holding 0.4 from rest gives 0.08, 0.144, 0.195, … and approaches 0.4. The
-		// clamp's upper bound is QUADRO_HIT_RATIO (0.4), the input weight is
-		// NO_NITRO_SCORE_MULTIPLIER (0.2) and the history weight is
-		// SNOW1_TURN_IDLE_Y_STRAIGHTENING (0.8). Changing any of those three constants changes
-		// steering for every vehicle.
-		_deviceAcceleration	= Mathf.Clamp(Input.acceleration.x, -0.4f, QUADRO_HIT_RATIO) * NO_NITRO_SCORE_MULTIPLIER + _oldInputAcceleration * SNOW1_TURN_IDLE_Y_STRAIGHTENING;
+		// tilt eases in. Holding 0.4 from rest gives 0.08, 0.144, 0.195, … and approaches 0.4.
+		_deviceAcceleration	= Mathf.Clamp(Input.acceleration.x, -0.4f, 0.4f) * 0.2f + _oldInputAcceleration * 0.8f;
 		_oldInputAcceleration	= _deviceAcceleration;
 		// The turn flags use the raw reading with a ±0.001 dead zone, not the filtered value. A
 		// flag can therefore drop to false while _deviceAcceleration is still easing back toward
@@ -559,10 +554,8 @@ public class Motorcycle : MonoBehaviour {
 	}
 	private void wood2Update(float deltaTime) {
 		if (!brake) {
-			// For this type the top band's ceiling is MAX_SPEED_OFFROAD × c (0.9 × c), not
-			// WOOD2_MAX_SPEED + WOOD2_MAX_NITRO.
-			if (_speed > MAX_SPEED_OFFROAD * CustomEnvironment.getMotoCoefficient(_type)) {
-				_speed = MAX_SPEED_OFFROAD * CustomEnvironment.getMotoCoefficient(_type);
+			if (_speed > (WOOD2_MAX_SPEED + WOOD2_MAX_NITRO) * CustomEnvironment.getMotoCoefficient(_type)) {
+				_speed = (WOOD2_MAX_SPEED + WOOD2_MAX_NITRO) * CustomEnvironment.getMotoCoefficient(_type);
 				if (!_nitroEnabled) {
 					_speed -= WOOD2_NITRO_STEP * deltaTime;
 				}
@@ -1034,13 +1027,11 @@ public class Motorcycle : MonoBehaviour {
 		_speedToMaxSpeed = _speed / SNOW2_MAX_SPEED;
 		
 		if (GameLogic._iOS) {
-			// The yaw limit used here is HONDA_MAX_ROTATION_Y, which is 20 just like
-			// SNOW2_MAX_ROTATION_Y.
-			_rotationY = _deviceAcceleration * _speedToMaxSpeed * Z_ROTATION_MULTIPLIER * 5.0f * HONDA_MAX_ROTATION_Y ;
+			_rotationY = _deviceAcceleration * _speedToMaxSpeed * Z_ROTATION_MULTIPLIER * 5.0f * SNOW2_MAX_ROTATION_Y ;
 		} else {
-			if (_turnLeft && _rotationY > -HONDA_MAX_ROTATION_Y) {
+			if (_turnLeft && _rotationY > -SNOW2_MAX_ROTATION_Y) {
 				_rotationY -= SNOW2_TURN_Y_STEP * _speedToMaxSpeed * deltaTime * _deviceAcceleration;
-			} else if (_turnRight && _rotationY < HONDA_MAX_ROTATION_Y) {
+			} else if (_turnRight && _rotationY < SNOW2_MAX_ROTATION_Y) {
 				_rotationY += SNOW2_TURN_Y_STEP * _speedToMaxSpeed * deltaTime * _deviceAcceleration;
 			} else if (!_turnRight && !_turnLeft) {
 				if (_rotationY < -SNOW2_TURN_IDLE_Y_STRAIGHTENING) {

@@ -75,7 +75,7 @@ public class OtherEnvironmentObject : MonoBehaviour, CollidingObject
 					switch(_internalHouseType)
 					{
 						case 1:
-							_container.transform.position = new Vector3(DESTROYING_DISTANCE, _container.transform.position.y, _container.transform.position.z);
+							_container.transform.position = new Vector3(-HOUSE_01_X_OFFSET_L, _container.transform.position.y, _container.transform.position.z);
 							break;
 					
 						case 2:
@@ -83,7 +83,7 @@ public class OtherEnvironmentObject : MonoBehaviour, CollidingObject
 							break;
 							
 						case 3:
-							_container.transform.position = new Vector3(DESTROYING_DISTANCE, _container.transform.position.y, _container.transform.position.z);
+							_container.transform.position = new Vector3(-HOUSE_03_X_OFFSET_L, _container.transform.position.y, _container.transform.position.z);
 							break;
 					}
 				}
