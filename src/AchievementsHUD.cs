@@ -32,7 +32,7 @@ public class AchievementsHUD : MonoBehaviour
 		_achievementTexts = new List <UITextInstance>();
 		// The index i must match both getAchievementStatus(i) and the caption switch. menu_ach_2
 		// marks an unlocked achievement and menu_ach_1 a locked one.
-		for (int i = 0; i < 8; i++) {
+		for (int i = 0; i < Achievement.TOTAL_ACHIEVEMENTS; i++) {
 			UISprite k = null;
 			if(ProgressManager.getAchievementStatus(i)) k = mainToolkit.addSprite("menu_ach_2.png",0,0);
 			else k = mainToolkit.addSprite("menu_ach_1.png",0,0);
@@ -40,28 +40,28 @@ public class AchievementsHUD : MonoBehaviour
 			else _column2.addChild(k);
 			string _text = string.Empty;
 			switch (i) {
-            case 0:
+            case Achievement.ACHIEVEMENT_HIT_THE_COP:
 					_text = "HIT THE COP";
 					break;
-			case 1:
+			case Achievement.ACHIEVEMENT_COLLECT_500_COINS:
 					_text = "COLLECT\n500 COINS";
 					break;
-			case 2:
+			case Achievement.ACHIEVEMENT_COLLECT_1000_COINS:
 					_text = "COLLECT\n1000 COINS";
 					break;
-			case 3:
+			case Achievement.ACHIEVEMENT_COLLECT_2000_COINS:
 					_text = "COLLECT\n2000 COINS";
 					break;
-			case 4:
+			case Achievement.ACHIEVEMENT_FIRST_BLOOD:
 					_text = "FIRST BLOOD";
 					break;
-			case 5:
+			case Achievement.ACHIEVEMENT_DRIVE_100_MILES:
 					_text = "DRIVE\n100 MILES";
 					break;
-			case 6:
+			case Achievement.ACHIEVEMENT_DRIVE_300_MILES:
 					_text = "DRIVE\n300 MILES";
 					break;
-			case 7:
+			case Achievement.ACHIEVEMENT_TWO_MILES_WITHOUT_HIT:
 					_text = "TWO MILES\nWITHOUT HIT";
 					break;
 			}

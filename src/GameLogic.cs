@@ -133,7 +133,7 @@ public class GameLogic : MonoBehaviour
 				ProgressManager.endOfRoundUpdate((int)_score, _coinsCollected, _milesDriven);
 				ProgressManager.save();
 			
-				StoreManager.instance.flurryLogEventWithParams("Game_Finished", "moto_" + Motorcycle._type, "score_" + (int)_score, "coins_" + _coinsCollected);
+				StoreManager.instance.flurryLogEventWithParams(StoreManager.F_EVENT_GAME_FINISHED, "moto_" + Motorcycle._type, "score_" + (int)_score, "coins_" + _coinsCollected);
 				StoreManager.instance.unlockScreen();
 				_gameplayUI._loseMenu.setParameters((int)_score, _coinsCollected, ProgressManager.newBikeAvailable());
 				_gameplayUI.setActiveLayer(GameplayUI.LAYER_LOSE);
@@ -156,7 +156,7 @@ public class GameLogic : MonoBehaviour
 		GameObject.Find("UI").GetComponent<UI>().Init(StoreManager.instance.screenW, StoreManager.instance.screenH);
 		
 		ProgressManager.save(); //чтобы кнопочка Gift on start game менялась при любом варианте запуска игры
-		StoreManager.instance.flurryLogEvent("Game_Started");
+		StoreManager.instance.flurryLogEvent(StoreManager.F_EVENT_GAME_STARTED);
 		StoreManager.instance.lockScreen();
 				
 		AudioMusic.instance.play();
@@ -256,7 +256,7 @@ public class GameLogic : MonoBehaviour
 		_palmsPool.Sort(randomSort);
 		// Fills the road at the start: 16 palms at z 0, 5.5 … 82.5. With the 80% chance, some gaps
 		// are left.
-		for(int i = 0; i < PALMS_POOL_LENGTH; i++) enablePalm(i * 5.5f);
+		for(int i = 0; i < PALMS_POOL_LENGTH; i++) enablePalm(i * Palm.APPEAR_INTERVAL);
 		
 		_coinsPool = new List<PowerUp>();
 		for(int i = 0; i < COINS_POOL_LENGTH; i++)
@@ -399,7 +399,7 @@ public class GameLogic : MonoBehaviour
 				healthPack.gameObject.SetActiveRecursively(true);
 				healthPack.showWithAlpha();
 				healthPack.lane = CustomTerrain.getRandomLane();
-				healthPack._container.transform.position = new Vector3(healthPack._container.transform.position.x, healthPack._container.transform.position.y, 55);
+				healthPack._container.transform.position = new Vector3(healthPack._container.transform.position.x, healthPack._container.transform.position.y, PowerUp.HEALTH_PACK_CREATION_DISTANCE);
 				for(int i = 0; i < _coinsPool.Count; i++)
 				{
 					if(_coinsPool[i].gameObject.active && _coinsPool[i].lane == healthPack.lane)
@@ -413,7 +413,7 @@ public class GameLogic : MonoBehaviour
 		
 		for(int i = 0; i < _healthPacksPool.Count; i++) if(_healthPacksPool[i].gameObject.active)
 		{
-			if(_healthPacksPool[i]._container.transform.position.z < -5) _healthPacksPool[i].gameObject.SetActiveRecursively(false);
+			if(_healthPacksPool[i]._container.transform.position.z < -PowerUp.HEALTH_PACK_DESTROYING_DISTANCE) _healthPacksPool[i].gameObject.SetActiveRecursively(false);
 			else _healthPacksPool[i].customUpdate(_motorcycle._speed);
 		}
 	}
@@ -469,7 +469,7 @@ public class GameLogic : MonoBehaviour
 	{
 		// Waits while the front palm is still active, so with 16 palms at 5.5 units apart the pool
 		// limits how dense the roadside can be.
-		if(!_palmsPool[0].gameObject.active && _lastPalmMotorcycleDistance + 5.5f < _motorcycle._coveredDistance)
+		if(!_palmsPool[0].gameObject.active && _lastPalmMotorcycleDistance + Palm.APPEAR_INTERVAL < _motorcycle._coveredDistance)
 		{
 			_lastPalmMotorcycleDistance = _motorcycle._coveredDistance;
 			enablePalm();
@@ -477,14 +477,14 @@ public class GameLogic : MonoBehaviour
 		
 		for(int i = 0; i < _palmsPool.Count; i++) if(_palmsPool[i].gameObject.active)
 		{
-			if(_palmsPool[i]._container.transform.position.z < -5) _palmsPool[i].gameObject.SetActiveRecursively(false);
+			if(_palmsPool[i]._container.transform.position.z < -Palm.DESTROYING_DISTANCE) _palmsPool[i].gameObject.SetActiveRecursively(false);
 			else _palmsPool[i].customUpdate(_deltaTime, _motorcycle._speed);
 		}
 	}
 	
 	void enablePalm(float certainZ = -1)
 	{
-		if(Random.value < 0.8f)
+		if(Random.value < Palm.CREATION_CHANCE)
 		{
 			Palm palm = _palmsPool[0];
 			_palmsPool.RemoveAt(0);
@@ -493,12 +493,12 @@ public class GameLogic : MonoBehaviour
 			palm._container.transform.rotation = Quaternion.Euler(0, Random.value * 360, 0);
 			// The -1 default means "use the spawn distance 60"; a real z of -1 cannot be
 			// requested.
-			if(certainZ == -1) palm._container.transform.position = new Vector3(palm._container.transform.position.x, palm._container.transform.position.y, 60);
+			if(certainZ == -1) palm._container.transform.position = new Vector3(palm._container.transform.position.x, palm._container.transform.position.y, Palm.CREATION_DISTANCE);
 			else palm._container.transform.position = new Vector3(palm._container.transform.position.x, palm._container.transform.position.y, certainZ);
 			// Palms switch between lanes 1 and 3. A palm that was hidden for overlapping still
 			// counts as the last lane.
-			if(_lastPalmLane == 1) palm.lane = 3;
-			else palm.lane = 1;
+			if(_lastPalmLane == Palm.LEFT_LANE) palm.lane = Palm.RIGHT_LANE;
+			else palm.lane = Palm.LEFT_LANE;
 
 			foreach(OtherEnvironmentObject oeo in _otherEnvironmentObjectsPool) if(oeo.gameObject.active)
 			{
@@ -518,10 +518,10 @@ public class GameLogic : MonoBehaviour
 		// A coin row begins at least 20 units after the previous row ended, with a 50% chance each
 		// time. The counter then adds coins 2 or more units apart in the same lane until there are
 		// 5, and a new row cannot start until it is reset.
-		if(_lastCoinArrayMotorcycleDistance + 20 < _motorcycle._coveredDistance && _creatingCoinCounter <= 0)
+		if(_lastCoinArrayMotorcycleDistance + PowerUp.COIN_ARRAY_APPEAR_INTERVAL < _motorcycle._coveredDistance && _creatingCoinCounter <= 0)
 		{
 			_lastCoinArrayMotorcycleDistance = _motorcycle._coveredDistance;
-			if(Random.value < 0.5f)
+			if(Random.value < PowerUp.COIN_ARRAY_CREATION_CHANCE)
 			{
 				int lane = CustomTerrain.getRandomLane();
 				PowerUp coin = _coinsPool[0];
@@ -531,29 +531,29 @@ public class GameLogic : MonoBehaviour
 				coin.showWithAlpha();
 				// Pushed slightly past 55 by one frame of travel, so the coin is still at about 55
 				// on its first update.
-				coin._container.transform.position = new Vector3(0, 0, 55 + _motorcycle._speed * _deltaTime);
+				coin._container.transform.position = new Vector3(0, 0, PowerUp.COIN_CREATION_DISTANCE + _motorcycle._speed * _deltaTime);
 				coin.lane = lane;
 				_lastCoinMotorcycleDistance = _motorcycle._coveredDistance;
 				_lastCoinLane = lane;
 				_creatingCoinCounter = 1;
 			}
 		}
-		else if(_creatingCoinCounter > 0 && _creatingCoinCounter < 5)
+		else if(_creatingCoinCounter > 0 && _creatingCoinCounter < PowerUp.COIN_MAX_IN_A_ROW)
 		{
-			if(_lastCoinMotorcycleDistance + 2 < _motorcycle._coveredDistance)
+			if(_lastCoinMotorcycleDistance + PowerUp.COIN_APPEAR_INTERVAL < _motorcycle._coveredDistance)
 			{
 				PowerUp coin = _coinsPool[0];
 				_coinsPool.RemoveAt(0);
 				_coinsPool.Add(coin);
 				coin.gameObject.SetActiveRecursively(true);
 				coin.showWithAlpha();
-				coin._container.transform.position = new Vector3(0, 0, 55 + _motorcycle._speed * _deltaTime);
+				coin._container.transform.position = new Vector3(0, 0, PowerUp.COIN_CREATION_DISTANCE + _motorcycle._speed * _deltaTime);
 				coin.lane = _lastCoinLane;
 				_lastCoinMotorcycleDistance = _motorcycle._coveredDistance;
 				_creatingCoinCounter++;
 			}
 		}
-		else if(_creatingCoinCounter >= 5)
+		else if(_creatingCoinCounter >= PowerUp.COIN_MAX_IN_A_ROW)
 		{
 			_creatingCoinCounter = 0;
 			_lastCoinArrayMotorcycleDistance = _motorcycle._coveredDistance;
@@ -561,7 +561,7 @@ public class GameLogic : MonoBehaviour
 		
 		for(int i = 0; i < _coinsPool.Count; i++) if(_coinsPool[i].gameObject.active)
 		{
-			if(_coinsPool[i]._container.transform.position.z < -5) _coinsPool[i].gameObject.SetActiveRecursively(false);
+			if(_coinsPool[i]._container.transform.position.z < -PowerUp.COIN_DESTROYING_DISTANCE) _coinsPool[i].gameObject.SetActiveRecursively(false);
 			else _coinsPool[i].customUpdate(_motorcycle._speed);
 		}
 	}
@@ -569,7 +569,7 @@ public class GameLogic : MonoBehaviour
 	void updateOtherEnvironmentObjects()
 	{
 		_createCurrentOEO = false;
-		if(_lastOEOBridgeMotorcycleDistance + 100 < _motorcycle._coveredDistance)
+		if(_lastOEOBridgeMotorcycleDistance + OtherEnvironmentObject.BRIDGE_APPEAR_INTERVAL < _motorcycle._coveredDistance)
 		{
 			_createCurrentOEO = true;
 			// Random.Range with ints excludes the upper bound, hence the +1 so the last index in
@@ -578,19 +578,19 @@ public class GameLogic : MonoBehaviour
 			_oeoIndex = Random.Range((int)OtherEnvironmentObject.BRIDGE_INDEXES.x, (int)OtherEnvironmentObject.BRIDGE_INDEXES.y + 1);
 			_lastOEOBridgeMotorcycleDistance = _motorcycle._coveredDistance;
 		}
-		else if(_lastOEOHouseMotorcycleDistance + 50 < _motorcycle._coveredDistance)
+		else if(_lastOEOHouseMotorcycleDistance + OtherEnvironmentObject.HOUSE_APPEAR_INTERVAL < _motorcycle._coveredDistance)
 		{
 			_createCurrentOEO = true;
 			_oeoIndex = Random.Range((int)OtherEnvironmentObject.HOUSE_INDEXES.x, (int)OtherEnvironmentObject.HOUSE_INDEXES.y + 1);
 			_lastOEOHouseMotorcycleDistance = _motorcycle._coveredDistance;
 		}
-		else if(_lastOEOPitMotorcycleDistance + 200 < _motorcycle._coveredDistance)
+		else if(_lastOEOPitMotorcycleDistance + OtherEnvironmentObject.PIT_APPEAR_INTERVAL < _motorcycle._coveredDistance)
 		{
 			_createCurrentOEO = true;
 			_oeoIndex = Random.Range((int)OtherEnvironmentObject.PIT_INDEXES.x, (int)OtherEnvironmentObject.PIT_INDEXES.y + 1);
 			_lastOEOPitMotorcycleDistance = _motorcycle._coveredDistance;
 		}
-		else if(_lastOEOBrokenCarMotorcycleDistance + 75 < _motorcycle._coveredDistance)
+		else if(_lastOEOBrokenCarMotorcycleDistance + OtherEnvironmentObject.BROKEN_CAR_APPEAR_INTERVAL < _motorcycle._coveredDistance)
 		{
 			_createCurrentOEO = true;
 			_oeoIndex = Random.Range((int)OtherEnvironmentObject.BROKEN_CAR_INDEXES.x, (int)OtherEnvironmentObject.BROKEN_CAR_INDEXES.y + 1);
@@ -604,20 +604,20 @@ public class GameLogic : MonoBehaviour
 			// timer has still been reset.
 			if(!_otherEnvironmentObjectsPool[_oeoIndex].gameObject.active)
 			{
-				if((_otherEnvironmentObjectsPool[_oeoIndex]._isBridge && value < 0.1f)
-			   || (CustomEnvironment._type == CustomEnvironment.ENV_TYPE_FIELD && _otherEnvironmentObjectsPool[_oeoIndex]._isHouse && value < 0.6f)
-			   || (CustomEnvironment._type == CustomEnvironment.ENV_TYPE_DESERT && _otherEnvironmentObjectsPool[_oeoIndex]._isHouse && value < 0.2f)
+				if((_otherEnvironmentObjectsPool[_oeoIndex]._isBridge && value < OtherEnvironmentObject.BRIDGE_CREATION_CHANCE)
+			   || (CustomEnvironment._type == CustomEnvironment.ENV_TYPE_FIELD && _otherEnvironmentObjectsPool[_oeoIndex]._isHouse && value < OtherEnvironmentObject.HOUSE_CREATION_CHANCE_ENV_1)
+			   || (CustomEnvironment._type == CustomEnvironment.ENV_TYPE_DESERT && _otherEnvironmentObjectsPool[_oeoIndex]._isHouse && value < OtherEnvironmentObject.HOUSE_CREATION_CHANCE_ENV_2)
 			   || (CustomEnvironment._type == CustomEnvironment.ENV_TYPE_SNOW && _otherEnvironmentObjectsPool[_oeoIndex]._isHouse && value < 0.6f)
-			   || (_otherEnvironmentObjectsPool[_oeoIndex]._isPit && value < 0.4f)
-			   || (_otherEnvironmentObjectsPool[_oeoIndex]._isBrokenCar && value < 0.5f))
+			   || (_otherEnvironmentObjectsPool[_oeoIndex]._isPit && value < OtherEnvironmentObject.PIT_CREATION_CHANCE)
+			   || (_otherEnvironmentObjectsPool[_oeoIndex]._isBrokenCar && value < OtherEnvironmentObject.BROKEN_CAR_CREATION_CHANCE))
 				{
 					_tempOEO = _otherEnvironmentObjectsPool[_oeoIndex];
-					if(Random.value < 0.5) _tempOEO.lane = 1;
-					else _tempOEO.lane = 3;
+					if(Random.value < 0.5) _tempOEO.lane = OtherEnvironmentObject.LEFT_LANE;
+					else _tempOEO.lane = OtherEnvironmentObject.RIGHT_LANE;
 					
 					// Pits appear much farther away (z 200) than the other objects (z 70).
-					if(_tempOEO._isPit) _tempOEO._container.transform.position = new Vector3(_tempOEO._container.transform.position.x, _tempOEO._container.transform.position.y, 200);
-					else _tempOEO._container.transform.position = new Vector3(_tempOEO._container.transform.position.x, _tempOEO._container.transform.position.y, 70);
+					if(_tempOEO._isPit) _tempOEO._container.transform.position = new Vector3(_tempOEO._container.transform.position.x, _tempOEO._container.transform.position.y, OtherEnvironmentObject.PIT_CREATION_DISTANCE);
+					else _tempOEO._container.transform.position = new Vector3(_tempOEO._container.transform.position.x, _tempOEO._container.transform.position.y, OtherEnvironmentObject.CREATION_DISTANCE);
 					if(_tempOEO._isBrokenCar) _tempOEO._container.transform.rotation = Quaternion.Euler(0, Random.Range(0f, 359f), 0);
 					_tempOEO.gameObject.SetActiveRecursively(true);
 				}
@@ -626,7 +626,7 @@ public class GameLogic : MonoBehaviour
 
 		for(int i = 0; i < _otherEnvironmentObjectsPool.Count; i++) if(_otherEnvironmentObjectsPool[i].gameObject.active)
 		{
-			if(_otherEnvironmentObjectsPool[i]._container.transform.position.z < -10) _otherEnvironmentObjectsPool[i].gameObject.SetActiveRecursively(false);
+			if(_otherEnvironmentObjectsPool[i]._container.transform.position.z < OtherEnvironmentObject.DESTROYING_DISTANCE) _otherEnvironmentObjectsPool[i].gameObject.SetActiveRecursively(false);
 			else _otherEnvironmentObjectsPool[i].customUpdate(_deltaTime, _motorcycle._speed);
 			
 			// _tempOEO keeps pointing at the last spawned object, so it is hidden whenever it

@@ -190,10 +190,10 @@ public class InGameHUD : MonoBehaviour {
         _healthBar.value = motorcycleHealth * 0.01f;
         _scoreText.text = "" + score;
         _coinsText.text = "" + coinsCollected;
-        _speedometerArrowRotation = 240f - ((motorcycleSpeed) * (100000f) * 0.00125f) +  UnityEngine.Random.Range(-1f, 2f);
+        _speedometerArrowRotation = 240f - ((motorcycleSpeed) * (100000f) * GameLogic.DISTANCE_MILE_MULTIPLIER) +  UnityEngine.Random.Range(-1f, 2f);
         _speedometerArrowEuler.z = _speedometerArrowRotation;
         _speedometerArrow.eulerAngles = _speedometerArrowEuler;
-        _speedText.text = (Mathf.RoundToInt((motorcycleSpeed) * (100000f) * 0.00125f)).ToString();
+        _speedText.text = (Mathf.RoundToInt((motorcycleSpeed) * (100000f) * GameLogic.DISTANCE_MILE_MULTIPLIER)).ToString();
 
         if (!motorcycleBrakeEnabled && !this._brakeButtonDisabled) {
             this._brakeButtonDisabled = true;
@@ -211,28 +211,28 @@ public class InGameHUD : MonoBehaviour {
             _achievementQueue.RemoveAt(0);
 
             switch (_achievementID) {
-                case (0):
+                case Achievement.ACHIEVEMENT_HIT_THE_COP:
                     _achievementText.text = "HIT THE COP";
                     break;
-                case (1):
+                case Achievement.ACHIEVEMENT_COLLECT_500_COINS:
                     _achievementText.text = "COLLECT\n500 COINS";
                     break;
-                case (2):
+                case Achievement.ACHIEVEMENT_COLLECT_1000_COINS:
                     _achievementText.text = "COLLECT\n1000 COINS";
                     break;
-                case (3):
+                case Achievement.ACHIEVEMENT_COLLECT_2000_COINS:
                     _achievementText.text = "COLLECT\n2000 COINS";
                     break;
-                case (4):
+                case Achievement.ACHIEVEMENT_FIRST_BLOOD:
                     _achievementText.text = "FIRST BLOOD";
                     break;
-                case (5):
+                case Achievement.ACHIEVEMENT_DRIVE_100_MILES:
                     _achievementText.text = "DRIVE\n100 MILES";
                     break;
-                case (6):
+                case Achievement.ACHIEVEMENT_DRIVE_300_MILES:
                     _achievementText.text = "DRIVE\n300 MILES";
                     break;
-                case (7):
+                case Achievement.ACHIEVEMENT_TWO_MILES_WITHOUT_HIT:
                     _achievementText.text = "TWO MILES\nWITHOUT HIT";
                     break;
             }

@@ -243,7 +243,7 @@ public class MenuLogic : MonoBehaviour
 	{
 		// Movement steps are tuned per frame at 30 fps; this scales them so a 60 fps frame gives
 		// 0.5.
-		_deltaTime = Time.deltaTime * 30;
+		_deltaTime = Time.deltaTime * GameLogic.TARGET_FRAMERATE;
 		
 		updateMotorcycleScroll();
 		bypassCarsUpdate();

@@ -1489,7 +1489,7 @@ public class Motorcycle : MonoBehaviour {
 		// The road spans x in [-5, 5]; beyond it offRoad turns on. The hard wall at ±X_LIMIT (8)
 		// pins the position and zeroes the rotation fields. The container keeps its old rotation
 		// until the next type update rewrites it.
-		if (_container.transform.position.x < -5.0f || _container.transform.position.x > 5.0f) {
+		if (_container.transform.position.x < -CustomTerrain.OFFROAD_BEGIN_X || _container.transform.position.x > CustomTerrain.OFFROAD_BEGIN_X) {
 			offRoad = true;
 		} else {
 			offRoad	= false;

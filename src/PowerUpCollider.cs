@@ -20,8 +20,8 @@ public class PowerUpCollider : MonoBehaviour
 			
 			if (_powerUp._isCoin) {
 				_powerUp.gameObject.SetActiveRecursively(false);
-				// Each coin gives 10 points and counts one coin.
-				_gameLogic._score += 10;
+				// Each coin gives its points and counts one coin.
+				_gameLogic._score += PowerUp.COIN_POINTS;
 				_gameLogic._coinsCollected ++;
 				_motorcycle.GetComponent<AudioSource>().PlayOneShot(_motorcycle._au_coinSound, 0.3f);
 			}
@@ -30,7 +30,7 @@ public class PowerUpCollider : MonoBehaviour
 				// Health is added only while the bike is still above about 0.001, so a wrecked
 				// bike is not revived.
 				if (_motorcycle.health >= 0.0010001f) {
-					_motorcycle.health += 20f;
+					_motorcycle.health += PowerUp.HEALTH_PACK_POINTS;
 					_motorcycle.GetComponent<AudioSource>().PlayOneShot(_motorcycle._au_healthSound, 1.5f);
 				}
 			}

@@ -209,7 +209,7 @@ public class ShopHUD : MonoBehaviour
         if (visible)
         {
             StoreManager.instance.checkInternetConnection();
-            StoreManager.instance.flurryLogEvent("Shop_Opened");
+            StoreManager.instance.flurryLogEvent(StoreManager.F_EVENT_SHOP_OPENED);
             updateState();
         }
 
