@@ -33,11 +33,11 @@ public class AchievementsHUD : MonoBehaviour
 		// The index i must match both getAchievementStatus(i) and the caption switch. menu_ach_2
 		// marks an unlocked achievement and menu_ach_1 a locked one.
 		for (int i = 0; i < Achievement.TOTAL_ACHIEVEMENTS; i++) {
-			UISprite k = null;
-			if(ProgressManager.getAchievementStatus(i)) k = mainToolkit.addSprite("menu_ach_2.png",0,0);
-			else k = mainToolkit.addSprite("menu_ach_1.png",0,0);
-			if (i < 4) _column1.addChild(k);
-			else _column2.addChild(k);
+			UISprite tile = null;
+			if(ProgressManager.getAchievementStatus(i)) tile = mainToolkit.addSprite("menu_ach_2.png",0,0);
+			else tile = mainToolkit.addSprite("menu_ach_1.png",0,0);
+			if (i < 4) _column1.addChild(tile);
+			else _column2.addChild(tile);
 			string _text = string.Empty;
 			switch (i) {
             case Achievement.ACHIEVEMENT_HIT_THE_COP:
@@ -70,10 +70,10 @@ public class AchievementsHUD : MonoBehaviour
 			caption.textScale = 0.75f;
 			caption.alignMode = UITextAlignMode.Center;
 			// Parenting keeps each caption centred on its tile as the layout moves it.
-			caption.parentUIObject = k;
+			caption.parentUIObject = tile;
 			caption.positionCenter();
 			// add it to our list
-			_achievements.Add(k);
+			_achievements.Add(tile);
 			_achievementTexts.Add(caption);
 		}
 		

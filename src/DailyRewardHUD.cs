@@ -79,10 +79,10 @@ public class DailyRewardHUD : MonoBehaviour
                 sprite = mainToolkit.addSprite("menu_ach_1.png");
             sprite.scale = new Vector3(screen_size, screen_size, 1);
 
-            UITextInstance dsplayText = text.addTextInstance("DAY " + (i + 1));
-            dsplayText.textScale = 0.5f * screen_size;
-            dsplayText.parentUIObject = sprite;
-            dsplayText.positionFromTop(0.1f);
+            UITextInstance dayText = text.addTextInstance("DAY " + (i + 1));
+            dayText.textScale = 0.5f * screen_size;
+            dayText.parentUIObject = sprite;
+            dayText.positionFromTop(0.1f);
 
             UITextInstance rewardValueText = text.addTextInstance("0");
             rewardValueText.textScale = 1f * screen_size;
@@ -118,7 +118,7 @@ public class DailyRewardHUD : MonoBehaviour
             // with the tile.
             _rewardsSprites.Add(sprite1);
             _rewardsSprites.Add(sprite2);
-            _rewardsTexts.Add(dsplayText);
+            _rewardsTexts.Add(dayText);
             _rewardsTexts.Add(rewardValueText);
             mainRewardContainerWidth = sprite.width;
         }

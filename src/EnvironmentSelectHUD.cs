@@ -151,12 +151,12 @@ public class EnvironmentSelectHUD : MonoBehaviour
             _environmentLock.hidden = unlocked;
             _coinsText.text = "COINS: " + ProgressManager._coins;
 
-            scrollCharacteristics();
+            scrollEnvironmentSprites();
         }
         _menuLogic.updateBikesVisibility();
     }
 
-    private void scrollCharacteristics()
+    private void scrollEnvironmentSprites()
     {
         for (int i = 0; i < _environmentSprites.Length; i++)
         {

@@ -19,16 +19,16 @@ public class GameLogic : MonoBehaviour
 	public Transform _terrainLensDirt;
 	
 	private int _difficultyLevel = 0;
-	private float[][] _gameLogicVars = null;
-	private float[] _gameLogicVarsForScooter = {30, 30, 30, 25, 25, 25, 20, 20, 20, 15, 15, 15, 10, 10, 10, 10, 10, 10, 10, 10};
-	private float[] _gameLogicVarsForHarley = {40, 40, 40, 35, 35, 35, 30, 30, 30, 25, 25, 25, 20, 20, 20, 15, 15, 15, 10, 10};
-	private float[] _gameLogicVarsForHonda = {45, 45, 45, 40, 40, 40, 35, 35, 35, 30, 30, 30, 25, 25, 25, 20, 20, 20, 15, 15};
-	private float[] _gameLogicVarsForMoped = {30, 30, 30, 25, 25, 25, 20, 20, 20, 15, 15, 15, 10, 10, 10, 10, 10, 10, 10, 10};
-	private float[] _gameLogicVarsForWood1 = {30, 30, 30, 25, 25, 25, 20, 20, 20, 15, 15, 15, 10, 10, 10, 10, 10, 10, 10, 10};
-	private float[] _gameLogicVarsForWood2 = {30, 30, 30, 25, 25, 25, 20, 20, 20, 15, 15, 15, 10, 10, 10, 10, 10, 10, 10, 10};
-	private float[] _gameLogicVarsForQuadro = {30, 30, 30, 25, 25, 25, 20, 20, 20, 15, 15, 15, 10, 10, 10, 10, 10, 10, 10, 10};
-	private float[] _gameLogicVarsForSnow1 = {30, 30, 30, 25, 25, 25, 20, 20, 20, 15, 15, 15, 10, 10, 10, 10, 10, 10, 10, 10};
-	private float[] _gameLogicVarsForSnow2 = {30, 30, 30, 25, 25, 25, 20, 20, 20, 15, 15, 15, 10, 10, 10, 10, 10, 10, 10, 10};
+	private float[][] _enemyAppearIntervals = null;
+	private float[] _enemyAppearIntervalsForScooter = {30, 30, 30, 25, 25, 25, 20, 20, 20, 15, 15, 15, 10, 10, 10, 10, 10, 10, 10, 10};
+	private float[] _enemyAppearIntervalsForHarley = {40, 40, 40, 35, 35, 35, 30, 30, 30, 25, 25, 25, 20, 20, 20, 15, 15, 15, 10, 10};
+	private float[] _enemyAppearIntervalsForHonda = {45, 45, 45, 40, 40, 40, 35, 35, 35, 30, 30, 30, 25, 25, 25, 20, 20, 20, 15, 15};
+	private float[] _enemyAppearIntervalsForMoped = {30, 30, 30, 25, 25, 25, 20, 20, 20, 15, 15, 15, 10, 10, 10, 10, 10, 10, 10, 10};
+	private float[] _enemyAppearIntervalsForWood1 = {30, 30, 30, 25, 25, 25, 20, 20, 20, 15, 15, 15, 10, 10, 10, 10, 10, 10, 10, 10};
+	private float[] _enemyAppearIntervalsForWood2 = {30, 30, 30, 25, 25, 25, 20, 20, 20, 15, 15, 15, 10, 10, 10, 10, 10, 10, 10, 10};
+	private float[] _enemyAppearIntervalsForQuadro = {30, 30, 30, 25, 25, 25, 20, 20, 20, 15, 15, 15, 10, 10, 10, 10, 10, 10, 10, 10};
+	private float[] _enemyAppearIntervalsForSnow1 = {30, 30, 30, 25, 25, 25, 20, 20, 20, 15, 15, 15, 10, 10, 10, 10, 10, 10, 10, 10};
+	private float[] _enemyAppearIntervalsForSnow2 = {30, 30, 30, 25, 25, 25, 20, 20, 20, 15, 15, 15, 10, 10, 10, 10, 10, 10, 10, 10};
 	private float[] _changeDifficultyDistanceCheckpoints = {0, 50, 150, 300, 500, 750, 1000, 1300, 1800, 2400, 3000, 3700, 4500, 5400, 6400, 7500, 8700, 10000, 11500, 14000};
 
 	public int _coinsCollected = 0;
@@ -170,16 +170,16 @@ public class GameLogic : MonoBehaviour
 		_gameplayUI.setActiveLayer(GameplayUI.LAYER_INGAME);
 
 		// One row per bike type, indexed by Motorcycle._type.
-		_gameLogicVars = new float[Motorcycle.TOTAL_TYPES][];
-		_gameLogicVars[Motorcycle.TYPE_SCOOTER] = _gameLogicVarsForScooter;
-		_gameLogicVars[Motorcycle.TYPE_HARLEY] = _gameLogicVarsForHarley;
-		_gameLogicVars[Motorcycle.TYPE_HONDA] = _gameLogicVarsForHonda;
-		_gameLogicVars[Motorcycle.TYPE_WOOD1] = _gameLogicVarsForWood1;
-		_gameLogicVars[Motorcycle.TYPE_MOPED] = _gameLogicVarsForMoped;
-		_gameLogicVars[Motorcycle.TYPE_QUADRO] = _gameLogicVarsForQuadro;
-		_gameLogicVars[Motorcycle.TYPE_WOOD2] = _gameLogicVarsForWood2;
-		_gameLogicVars[Motorcycle.TYPE_SNOW1] = _gameLogicVarsForSnow1;
-		_gameLogicVars[Motorcycle.TYPE_SNOW2] = _gameLogicVarsForSnow2;
+		_enemyAppearIntervals = new float[Motorcycle.TOTAL_TYPES][];
+		_enemyAppearIntervals[Motorcycle.TYPE_SCOOTER] = _enemyAppearIntervalsForScooter;
+		_enemyAppearIntervals[Motorcycle.TYPE_HARLEY] = _enemyAppearIntervalsForHarley;
+		_enemyAppearIntervals[Motorcycle.TYPE_HONDA] = _enemyAppearIntervalsForHonda;
+		_enemyAppearIntervals[Motorcycle.TYPE_WOOD1] = _enemyAppearIntervalsForWood1;
+		_enemyAppearIntervals[Motorcycle.TYPE_MOPED] = _enemyAppearIntervalsForMoped;
+		_enemyAppearIntervals[Motorcycle.TYPE_QUADRO] = _enemyAppearIntervalsForQuadro;
+		_enemyAppearIntervals[Motorcycle.TYPE_WOOD2] = _enemyAppearIntervalsForWood2;
+		_enemyAppearIntervals[Motorcycle.TYPE_SNOW1] = _enemyAppearIntervalsForSnow1;
+		_enemyAppearIntervals[Motorcycle.TYPE_SNOW2] = _enemyAppearIntervalsForSnow2;
 		
 		_sunLight.color = _sunlightColors[CustomEnvironment._type];
 		_customTerrain.setEnvironment();
@@ -640,7 +640,7 @@ public class GameLogic : MonoBehaviour
 		// The spawn gap in distance units comes from the current bike's row and the difficulty
 		// column, so Motorcycle._type must stay in 0..8 and each row must hold 20 entries to match
 		// the checkpoints. Example: type 1 at level 4 spawns about every 35 units.
-		if(_lastEnemyMotorcycleDistance + _gameLogicVars[Motorcycle._type][_difficultyLevel] < _motorcycle._coveredDistance)
+		if(_lastEnemyMotorcycleDistance + _enemyAppearIntervals[Motorcycle._type][_difficultyLevel] < _motorcycle._coveredDistance)
 		{
 			_lastEnemyMotorcycleDistance = _motorcycle._coveredDistance;
 

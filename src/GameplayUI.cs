@@ -31,8 +31,8 @@ public class GameplayUI : MonoBehaviour {
         _tutorialViewed = ProgressManager._helpViewed;
     }
 
-    public void ingameCustomUpdate(int motorcycleHealth, int score, int coinsCollected, float motorcycleSpeed, bool brakeEnabled) {
-        _inGameHUD.customUpdate(motorcycleHealth, score, coinsCollected, motorcycleSpeed, brakeEnabled);
+    public void ingameCustomUpdate(int motorcycleHealth, int coinsCollected, int score, float motorcycleSpeed, bool brakeEnabled) {
+        _inGameHUD.customUpdate(motorcycleHealth, coinsCollected, score, motorcycleSpeed, brakeEnabled);
     }
 
     public void setActiveLayer(int layer) {

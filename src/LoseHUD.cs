@@ -38,7 +38,7 @@ public class LoseHUD : MonoBehaviour
 	/// Every size is multiplied by screen_size, so the layout scales with the device. The TV button
 	/// starts dimmed to 0.5 alpha with its "$" label hidden until an ad is ready.
 	/// </summary>
-	public void init(ref UIText text, ref UIToolkit mainToolkit, ref UIToolkit additionalEnvironmentToolkit) {
+	public void init(ref UIText text, ref UIToolkit mainToolkit, ref UIToolkit additionalTutorialToolkit) {
 		screen_size = StoreManager.instance.screen_size;
         _bikeCrashedText = text.addTextInstance("BIKE CRASHED",0,0);
         _bikeCrashedText.textScale = 1f*screen_size;
@@ -70,7 +70,7 @@ public class LoseHUD : MonoBehaviour
 		this._changeBikeButton.onTouchUpInside += changeBikeButtonClick;
 
 				
-		this._tvButton = UIButton.create(additionalEnvironmentToolkit,"btn_tv.png","btn_tv.png",0,0);
+		this._tvButton = UIButton.create(additionalTutorialToolkit,"btn_tv.png","btn_tv.png",0,0);
 		this._tvButton.scale = new Vector3(0.7f*screen_size,0.7f*screen_size,1f);
 		this._tvButton.positionFromCenter(0.13f,0f);
 		this._tvButton.alphaTo(0.01f, 0.5f, Easing.Linear.easeInOut);

@@ -337,13 +337,13 @@ public class MenuLogic : MonoBehaviour
 	}
 	
 	private void bypassCarsUpdate() {
-		foreach (GameObject bypassCarr in _bypassCars) {
+		foreach (GameObject bypassCar in _bypassCars) {
 			// Cars past z 30 are respawned at a random lane, z between -60 and -30, then move
 			// forward by 0.8 per 30-fps frame.
-			if (bypassCarr.transform.position.z > RANDOM_Z_BASE_BYPASS_CAR) {
-				bypassCarr.SetActiveRecursively(true);
+			if (bypassCar.transform.position.z > RANDOM_Z_BASE_BYPASS_CAR) {
+				bypassCar.SetActiveRecursively(true);
 				
-				bypassCarr.transform.position = new Vector3(
+				bypassCar.transform.position = new Vector3(
 					CustomTerrain.getXPositionByLane(CustomTerrain.getRandomLane()),
 					0,
 					-RANDOM_Z_BASE_BYPASS_CAR - UnityEngine.Random.value * RANDOM_Z_BASE_BYPASS_CAR);
@@ -352,16 +352,16 @@ public class MenuLogic : MonoBehaviour
 				for (int i = 0; i < _bypassCars.Length; i++) {
 					// A car respawned within 12 units of another in the same lane is hidden; it
 					// still moves and respawns on its next pass.
-					if (_bypassCars[i] != bypassCarr 
-						&& bypassCarr.transform.position.x == _bypassCars[i].transform.position.x 
-						&& Mathf.Abs(bypassCarr.transform.position.z - _bypassCars[i].transform.position.z) < 12) {
+					if (_bypassCars[i] != bypassCar 
+						&& bypassCar.transform.position.x == _bypassCars[i].transform.position.x 
+						&& Mathf.Abs(bypassCar.transform.position.z - _bypassCars[i].transform.position.z) < 12) {
 						
-						bypassCarr.SetActiveRecursively(false);
+						bypassCar.SetActiveRecursively(false);
 						break;
 					}
 				}
 			} else {
-				bypassCarr.transform.Translate(0, 0, 0.8f * _deltaTime);
+				bypassCar.transform.Translate(0, 0, 0.8f * _deltaTime);
 			}
 		}
 	}
